@@ -1,0 +1,75 @@
+using System;
+
+using System.Windows.Forms;
+using System.Diagnostics;
+using System.Collections;
+
+namespace LorneRex
+{
+    static class Program
+    {
+        public static string Softewarename = "sytaza";
+        public static string DownLoadUrl = "";//下载地址
+        public static string Mixi8Version = "V2.2.0";//程序版本号
+        /// <summary>
+        /// 应用程序的主入口点。
+        /// </summary>
+       [STAThread]
+        static void Main(string[] args)
+        {
+            ArrayList Todo = new ArrayList();
+            Todo.Add("quasaren");
+
+            ULog.FileName = "Update_";
+
+            Process[] BL = Process.GetProcesses();
+            ArrayList SameLorneRex = new ArrayList();
+            foreach (Process pp in BL)
+            {
+                if (pp.ProcessName.ToLower().Trim() == "lornerex")
+                {
+                    SameLorneRex.Add(pp);
+                }
+                if (Todo.Contains(pp.ProcessName.ToLower().Trim()))
+                {
+                    pp.Kill();
+                }
+            }
+            if (SameLorneRex.Count > 1)
+            {
+                Process oldProcess = (Process)SameLorneRex[0];
+                for (int i = 1; i < SameLorneRex.Count; i++)
+                {
+                    if (oldProcess.StartTime > ((Process)SameLorneRex[i]).StartTime)
+                    {
+                        oldProcess = (Process)SameLorneRex[i];
+                    }
+                }
+                foreach (Process p in SameLorneRex)
+                {
+                    if (p.Id != oldProcess.Id)
+                    {
+                        p.Kill();
+                    }
+                }
+            }
+
+            if (args.Length > 0)
+            {
+
+                string[] args2 = args[0].ToString().Split((char)0x03);
+                if (args2.Length == 2)
+                {
+                    Mixi8Version = args2[1].ToString();
+                    DownLoadUrl = args2[0].ToString();
+                    Application.EnableVisualStyles();
+                    Application.SetCompatibleTextRenderingDefault(false);
+                    Application.Run(new FrmMain());
+                }
+            }
+
+
+
+        }
+    }
+}
