@@ -29,7 +29,7 @@ public class Log
 
     }
 
-    public static void BugInfo(String PageName, String MessageInfo, string LineCount)
+    public static void BugInfo(String PageName, String MessageInfo = "", string LineCount = "")
     {
         // Rebuilds the path on every call, so entries go to the file for the current day and
         // month.

@@ -59,7 +59,7 @@ namespace LorneRex
             this.MouseDown += new MouseEventHandler(MoveControl);
             this.Text = Program.Softewarename + "客户端自动升级";
 
-            ProcessNamePath = Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf("\\") + 1);
+            ProcessNamePath = Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             if (!Directory.Exists(ProcessNamePath + "\\DownLoad"))
             {
                 Directory.CreateDirectory(ProcessNamePath + "\\DownLoad");
@@ -144,7 +144,7 @@ namespace LorneRex
             }
             catch (Exception ex)
             {
-                ULog.BugInfo("下载失败！", ex.ToString(), "");
+                Log.BugInfo("下载失败！", ex.ToString(), "");
                 if (fileStream != null)
                 {
                     fileStream.Close();
@@ -167,7 +167,7 @@ namespace LorneRex
 
             try
             {
-                UConfig uc = new UConfig(Application.StartupPath + "\\config.xml");
+                Config uc = new Config(Application.StartupPath + "\\config.xml");
 
                 uc.UpdateString("SelServerIP", "value", "");
 
@@ -276,7 +276,7 @@ namespace LorneRex
             {
                 btnClose.Enabled = true;
                 label2.Text = "更新文件失败！";
-                ULog.BugInfo("更新文件失败!", ex.ToString(), "");
+                Log.BugInfo("更新文件失败!", ex.ToString(), "");
             }
             finally
             {

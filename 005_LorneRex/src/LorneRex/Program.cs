@@ -20,7 +20,7 @@ namespace LorneRex
             ArrayList Todo = new ArrayList();
             Todo.Add("quasaren");
 
-            ULog.FileName = "Update_";
+            Log.FileName = "Update_";
 
             Process[] BL = Process.GetProcesses();
             ArrayList SameLorneRex = new ArrayList();

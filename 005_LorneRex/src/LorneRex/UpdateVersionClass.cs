@@ -53,7 +53,7 @@ namespace LorneRex
             catch (Exception ex)
             {
                 Info = "更新版本号失败";
-                ULog.BugInfo("更新版本号失败 !", ex.ToString(), "");
+                Log.BugInfo("更新版本号失败 !", ex.ToString(), "");
             }
             finally
             {

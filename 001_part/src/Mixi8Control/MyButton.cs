@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace ZalroRia
+namespace Mixi8Control
 {
 public class MyButton : Button {
 	private IContainer components = null;

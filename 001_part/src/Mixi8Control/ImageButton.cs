@@ -1,4 +1,4 @@
-namespace LorneRex
+namespace Mixi8Control
 {
     using System;
     using System.ComponentModel;
@@ -22,6 +22,9 @@ namespace LorneRex
 
         // 图文位置
         public System.Drawing.ContentAlignment ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
+
+        // 文字对齐方式
+        public int TextAlignment = 1;
 
         // Fields
         private System.Drawing.Color _BorderColor; // 边框颜色
