@@ -262,7 +262,7 @@ namespace LorneRex
                 {
                     if (File.Exists(Application.StartupPath + "\\QuasaRen.exe"))
                     {
-                        System.Diagnostics.Process.Start(Application.StartupPath + "\\QuasaRen.exe");
+                        System.Diagnostics.Process.Start(Path.Combine(Application.StartupPath, "QuasaRen.exe"));
                         Close();
                     }
                 }
