@@ -49,9 +49,8 @@ installer=$(sed -n 's/.*"file": *"\([^"]*\)".*/\1/p' "$json")
 rm -f "$static/QuasaRenV$version.zip"
 (cd "$root" && zip -qr "$static/QuasaRenV$version.zip" QuasaRen -x 'QuasaRen/config.xml' 'QuasaRen/2[0-9][0-9][0-9][0-9][0-9]/*')
 
-# The server installer that the update service's verUrl names (here only a script saying so).
-printf '#!/bin/sh\n# Stand-in for the %s server installer.\necho "server installer %s: nothing to install here"\n' \
-  "$newVersion" "$newVersion" > "$static/$installer"
+# The server installer that the update service's verUrl names (stubs/Setup.cs, a stand-in).
+mcs -nologo -r:System.Windows.Forms -out:"$static/$installer" "$repo/stubs/Setup.cs"
 
 # HKLM\Software\Microsoft\Windows\CurrentVersion\Uninstall\{3CE85AD9-…} DisplayVersion, as Mono
 # keeps it for root (key names lower-cased).

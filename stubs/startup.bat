@@ -14,7 +14,7 @@ if ! cmp -s "$runtime" tomcat7; then
   cp "$runtime" tomcat7.new && mv -f tomcat7.new tomcat7
 fi
 # Not exec: in the process that started this script (ZalroRia), Mono names that child by its full
-# path, which GetProcessesByName("tomcat7") misses; a grandchild is found. Its output still goes to
-# the streams of this script.
-./tomcat7 Backend.exe "$port" backend.json ../webapps/canyin-frontdesk/static &
+# path, which GetProcessesByName("tomcat7") misses; a grandchild is found. Its request log goes to
+# tomcat/logs (ZalroRia may end before it does); its stderr reaches ZalroRia.
+./tomcat7 Backend.exe "$port" backend.json ../webapps/canyin-frontdesk/static >> ../logs/backend.log &
 wait $!

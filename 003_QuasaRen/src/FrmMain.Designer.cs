@@ -391,6 +391,7 @@ namespace QuasaRen
             this.myMenustrip1.Name = "myMenustrip1";
             this.myMenustrip1.Size = new System.Drawing.Size(110, 140);
             this.myMenustrip1.TabIndex = 26;
+            this.myMenustrip1.设置ToolStripMenuItem.Click += new System.EventHandler(this.设置ToolStripMenuItem_Click);
             // 
             // myPanel1
             // 

@@ -6,12 +6,12 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.IO;
-using MySql.Data.MySqlClient;
 using System.Diagnostics;
 using Mixi8Common;
 using Mixi8Control;
 using QuasaRen.Mixi8Main.Control;
 using Mixi8Resources;
+using GarbeFen;
 using Newtonsoft.Json.Linq;
 namespace QuasaRen
 {
@@ -202,6 +202,10 @@ namespace QuasaRen
                         pnlZiZhu.BringToFront();
                         selbtn = btnzizhu;
                         break;
+                    case "6":
+                        pnlCaiPu.BringToFront();
+                        selbtn = btnCaiPu;
+                        break;
                     default:
                         Forms.Instance().SelBtnID = "2";
                         pnlQianTai.BringToFront();
@@ -269,7 +273,7 @@ namespace QuasaRen
 
                             Process process = new Process();
                             process.StartInfo.UseShellExecute = true;
-                            process.StartInfo.FileName = Application.StartupPath + "\\LorneRex.exe";
+                            process.StartInfo.FileName = Path.Combine(Application.StartupPath, "LorneRex.exe");
                             process.StartInfo.Arguments = "\"http://" + Forms.Instance().SelIp + Forms.Instance().PortValue + "/canyin-frontdesk/static/QuasaRenV" + lbVersion.Text.Trim().Replace(Mixi8Config.SofteWareName, "") + ".zip " +'\x03'+ "V" + lbVersion.Text.Trim().Replace(Mixi8Config.SofteWareName, "") + "\"";
                             process.Start();
                         }

@@ -1,3 +1,5 @@
+using Mixi8Control;
+
 namespace QuasaRen
 {
     partial class MyCloudAccountBound

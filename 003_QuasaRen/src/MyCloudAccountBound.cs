@@ -1,6 +1,7 @@
 using Mixi8Common;
 using Mixi8Control;
 using Mixi8Resources;
+using GarbeFen;
 using System;
 using System.Data;
 using System.Drawing;

@@ -4,11 +4,9 @@ using System.Resources;
 using System.Windows.Forms;
 using Mixi8Common;
 using System.Threading;
-using Mixi8Common.Log;
 using Mixi8Control;
-using Mixi8Lang;
 using System.Data;
-using Mixi8Resources.Images;
+using GarbeFen;
 
 namespace QuasaRen
 {

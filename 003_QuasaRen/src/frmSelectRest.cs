@@ -1,11 +1,9 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using MyPlatform;
 using System.Data;
 using Mixi8Control;
 using Mixi8Common;
-using Mixi8Control.DbHelper;
 
 
 namespace QuasaRen

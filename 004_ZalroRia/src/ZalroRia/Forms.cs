@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Net;
 using System.IO;
-using Log;
 
 namespace ZalroRia
 {
@@ -143,7 +142,7 @@ public class Forms {
             String rev = reader.ReadToEnd();
             reader.Close();
 
-            Log.Log.BugInfo("接收送数据：", rev, "");
+            Log.BugInfo("接收送数据：", rev, "");
 
             GC.Collect();
 
@@ -163,7 +162,7 @@ public class Forms {
         catch (Exception e)
         {
             returnValue = e.Message;
-            Log.Log.BugInfo("获取版本号失败！", e.ToString(), "");
+            Log.BugInfo("获取版本号失败！", e.ToString(), "");
         }
         return bSign;
     }

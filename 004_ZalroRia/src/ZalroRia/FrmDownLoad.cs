@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Net;
 using System.IO;
-using CSkin;
 
 namespace ZalroRia
 {
@@ -85,7 +84,7 @@ namespace ZalroRia
             }
             catch (Exception ex)
             {
-                Log.Log.BugInfo("下载失败！", ex.ToString(), "");
+                Log.BugInfo("下载失败！", ex.ToString(), "");
                 writer.Close();
                 label2.Text = "下载失败，请重新下载！";
             }

@@ -80,10 +80,10 @@ namespace ZalroRia
 
             // This is the parent of the startup folder. For example, "D:\app\ZalroRia" gives
             // "D:\app\", and the bundled paths are built under it.
-            ProcessNamePath = Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf("\\") + 1);
+            ProcessNamePath = Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             Tomacat7Path = ProcessNamePath + Tomacat7Path;
             MysqlPath = ProcessNamePath + MysqlPath;
-            Mixi8Path = ProcessNamePath + "quasaren\\";
+            Mixi8Path = ProcessNamePath + "quasaren" + Path.DirectorySeparatorChar;
             picPath = Application.StartupPath + "\\Image\\";
               
             this.Back = ImageResources.bg1;
