@@ -71,7 +71,11 @@ namespace Tests
             CompilerParameters options = new CompilerParameters { GenerateExecutable = true, OutputAssembly = client };
             Assert.Empty(new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options,
                 "class P { static void Main() { System.IO.File.WriteAllText(System.AppDomain.CurrentDomain.BaseDirectory + \"started\", \"\"); } }").Errors);
-            server.Files["/canyin-frontdesk/static/QuasaRenV3.0.1.zip"] = Zip("QuasaRen/QuasaRen.exe", "@" + client,
+            // Large enough that the download takes many reads while the window paints.
+            byte[] big = new byte[400000];
+            new Random(2).NextBytes(big);
+            File.WriteAllBytes(Path.Combine(root, "big.bin"), big);
+            server.Files["/canyin-frontdesk/static/QuasaRenV3.0.1.zip"] = Zip("QuasaRen/QuasaRen.exe", "@" + client, "QuasaRen/big.bin", "@" + Path.Combine(root, "big.bin"),
                 "QuasaRen/sub/readme.txt", "new", "QuasaRen/LorneRex.exe", "not replaced", "../outside.txt", "escaped");
             string dir = Path.Combine(root, "QuasaRen");
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
@@ -86,6 +90,7 @@ namespace Tests
                 Assert.True(updater.WaitForExit(60000));
 
             Assert.Equal("new", File.ReadAllText(Path.Combine(dir, "sub", "readme.txt")));
+            Assert.Equal(big, File.ReadAllBytes(Path.Combine(dir, "big.bin")));
             Assert.NotEqual("not replaced", File.ReadAllText(Path.Combine(dir, "LorneRex.exe")));
             Assert.False(File.Exists(Path.Combine(root, "..", "outside.txt")));
             Assert.Equal("3.0.1", GetVersion());
@@ -104,6 +109,7 @@ namespace Tests
             program.GetField("DownLoadUrl").SetValue(null, url);
             program.GetField("Mixi8Version").SetValue(null, "V3.0.1");
             LorneRex.FrmMain frm = new LorneRex.FrmMain();
+            frm.Show();
             Button close = (Button)Field(frm, "btnClose");
             for (int i = 0; i < 300 && !close.Enabled; i++) { Application.DoEvents(); Thread.Sleep(100); }
             return frm;

@@ -67,10 +67,11 @@ namespace LorneRex
 
             strFileName = ProcessNamePath + "\\DownLoad\\" + Program.DownLoadUrl.Substring(Program.DownLoadUrl.LastIndexOf("/") + 1);
             this.label1.Text = "客户端同服务器端版本不一致，客户端" + Program.Mixi8Version + "下载中……";
-            ThreadPool.QueueUserWorkItem(delegate
+            // 在界面线程中下载：下载循环用 DoEvents 保持界面响应，控件只由界面线程绘制
+            this.Shown += delegate
             {
                 DownloadFile(Program.DownLoadUrl, strFileName);
-            });
+            };
         }
 
         public void DownloadFile(string strUrl, string strFileName)
