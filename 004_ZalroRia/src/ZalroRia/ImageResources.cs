@@ -5,29 +5,16 @@ using System.IO;
 namespace ZalroRia
 {
     /// <summary>
-    /// 图片资源：原图缺失，均为占位图（背景、启动动画为纯色，最小化、关闭为字符，其余空白）
+    /// 图片资源：原图缺失，均为空白占位图
     /// </summary>
     public class ImageResources
     {
-        private static Bitmap Fill(Color color, int size)
+        private static Bitmap Blank()
         {
-            Bitmap bmp = new Bitmap(size, size);
-            Graphics g = Graphics.FromImage(bmp);
-            g.Clear(color);
-            g.Dispose();
-            return bmp;
+            return new Bitmap(16, 16);
         }
 
-        private static Bitmap Glyph(string text)
-        {
-            Bitmap bmp = Fill(Color.Transparent, 16);
-            Graphics g = Graphics.FromImage(bmp);
-            g.DrawString(text, new Font("宋体", 9F), Brushes.White, 1, 1);
-            g.Dispose();
-            return bmp;
-        }
-
-        public static Icon MyLogo { get { return Icon.FromHandle(Fill(Color.FromArgb(101, 181, 45), 16).GetHicon()); } }
+        public static Icon MyLogo { get { return Icon.FromHandle(Blank().GetHicon()); } }
 
         /// <summary>
         /// 启动中的 gif 动画
@@ -37,18 +24,18 @@ namespace ZalroRia
             get
             {
                 MemoryStream ms = new MemoryStream();
-                Fill(Color.FromArgb(51, 102, 153), 16).Save(ms, ImageFormat.Gif);
+                Blank().Save(ms, ImageFormat.Gif);
                 return Image.FromStream(ms);
             }
         }
 
-        public static Image bg1 { get { return Fill(Color.FromArgb(51, 102, 153), 600); } }
-        public static Image xiao { get { return Glyph("－"); } }
-        public static Image xiao1 { get { return Glyph("－"); } }
-        public static Image guan { get { return Glyph("×"); } }
-        public static Image guan1 { get { return Glyph("×"); } }
-        public static Image FrontDesk_ico { get { return Fill(Color.Transparent, 16); } }
-        public static Image Bg_Open { get { return Fill(Color.White, 600); } }
-        public static Image Bg_Stop { get { return Fill(Color.White, 600); } }
+        public static Image bg1 { get { return Blank(); } }
+        public static Image xiao { get { return Blank(); } }
+        public static Image xiao1 { get { return Blank(); } }
+        public static Image guan { get { return Blank(); } }
+        public static Image guan1 { get { return Blank(); } }
+        public static Image FrontDesk_ico { get { return Blank(); } }
+        public static Image Bg_Open { get { return Blank(); } }
+        public static Image Bg_Stop { get { return Blank(); } }
     }
 }
