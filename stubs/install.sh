@@ -36,6 +36,8 @@ ln -sfn QuasaRen "$root/quasaren"
 put "$repo/bin/Backend" "$root/tomcat/bin"
 cp "$repo/stubs/startup.bat" "$root/tomcat/bin/"
 cp "$repo/stubs/mysqld.exe" "$root/mysql/bin/"
+# netstat -ano as on Windows, found in ZalroRia's folder (where it is started).
+cp "$repo/stubs/netstat" "$root/ZalroRia/"
 chmod +x "$root/tomcat/bin/startup.bat" "$root/mysql/bin/mysqld.exe"
 cp "$repo/stubs/update/"*.xml "$root/update/"
 

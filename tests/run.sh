@@ -7,6 +7,8 @@ cd "$(dirname "$0")/.."
 dotnet build Suite.sln -v q -nologo
 rm -rf "out/C:/Tests" && mkdir -p "out/C:" && cp -r bin/Tests "out/C:/Tests"
 cp -n ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* "out/C:/Tests/"
+# ZalroRia's GetNetPort runs netstat: the stand-in comes first on the path.
+mkdir -p out/bin && cp stubs/netstat out/bin/ && export PATH="$PWD/out/bin:$PATH"
 set +e
 MONO_IOMAP=all xvfb-run -a mono "out/C:/Tests/xunit.console.exe" "out/C:/Tests/Tests.dll" -parallel none -noshadow "$@" | tee out/test.log
 rc=${PIPESTATUS[0]}

@@ -1,71 +1,47 @@
 using System;
 using System.Collections;
 using System.Diagnostics;
-using System.Globalization;
-using System.IO;
-using System.Runtime.InteropServices;
-using System.Text;
 
 namespace ZalroRia
 {
     /// <summary>
-    /// 查找占用 TCP 端口的进程（同 netstat -ano）：/proc/net/tcp、tcp6 中处于监听状态的套接字，
-    /// 再从各进程的 /proc/&lt;pid&gt;/fd 找到持有它的进程
+    /// 查找占用 TCP 端口的进程：读取 netstat -ano 中在该端口监听的进程号
     /// </summary>
     public class GetNetPort
     {
-        [DllImport("libc")]
-        private static extern int readlink(string path, byte[] buf, int size);
-
         /// <summary>
         /// 返回监听该端口的进程名，processName 指定的进程不算在内
         /// </summary>
         public static ArrayList GetTheNetPortProcessName(string port, string processName)
         {
             ArrayList names = new ArrayList();
-            ArrayList sockets = new ArrayList();
-            foreach (string table in new string[] { "/proc/net/tcp", "/proc/net/tcp6" })
+            Process netstat = new Process();
+            netstat.StartInfo.FileName = "netstat";
+            netstat.StartInfo.Arguments = "-ano";
+            netstat.StartInfo.UseShellExecute = false;
+            netstat.StartInfo.CreateNoWindow = true;
+            netstat.StartInfo.RedirectStandardOutput = true;
+            netstat.Start();
+            string output = netstat.StandardOutput.ReadToEnd();
+            netstat.WaitForExit();
+            foreach (string line in output.Split('\n'))
             {
-                if (!File.Exists(table))
+                // 协议 本地地址 外部地址 状态 PID，如 "TCP 0.0.0.0:8668 0.0.0.0:0 LISTENING 1234"
+                string[] cols = line.Split(new char[] { ' ', '\t', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+                if (cols.Length == 5 && cols[0] == "TCP" && cols[1].EndsWith(":" + port) && cols[3] == "LISTENING")
                 {
-                    continue;
-                }
-                foreach (string line in File.ReadAllLines(table))
-                {
-                    // 列：序号 本地地址(十六进制 IP:端口) 远端地址 状态(0A 为监听) … 第 10 列为 inode
-                    string[] cols = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                    if (cols.Length > 9 && cols[3] == "0A"
-                        && int.Parse(cols[1].Substring(cols[1].IndexOf(':') + 1), NumberStyles.HexNumber).ToString() == port)
+                    try
                     {
-                        sockets.Add("socket:[" + cols[9] + "]");
-                    }
-                }
-            }
-            if (sockets.Count == 0)
-            {
-                return names;
-            }
-            byte[] buf = new byte[256];
-            foreach (Process p in Process.GetProcesses())
-            {
-                try
-                {
-                    foreach (string fd in Directory.GetFiles("/proc/" + p.Id + "/fd"))
-                    {
-                        int n = readlink(fd, buf, buf.Length);
-                        if (n > 0 && sockets.Contains(Encoding.ASCII.GetString(buf, 0, n)))
+                        string name = Process.GetProcessById(int.Parse(cols[4])).ProcessName;
+                        if (name != processName && !names.Contains(name))
                         {
-                            if (p.ProcessName != processName && !names.Contains(p.ProcessName))
-                            {
-                                names.Add(p.ProcessName);
-                            }
-                            break;
+                            names.Add(name);
                         }
                     }
-                }
-                catch
-                {
-                    //进程已结束
+                    catch
+                    {
+                        //进程已结束
+                    }
                 }
             }
             return names;
