@@ -102,13 +102,13 @@ namespace Tests
                     {
                         seen.Add(form);
                     }
+                    else if (form is FrmIsBandCloudAccount)
+                        form.DialogResult = DialogResult.OK;
                     else if (form is FrmMsgYes)
                     {
                         shown.Add(Get<Label>(form, "lbMsg", typeof(FrmMsgYes)).Text);
                         form.DialogResult = DialogResult.No;
                     }
-                    else if (form is FrmIsBandCloudAccount)
-                        form.DialogResult = DialogResult.OK;
                     else if (form is frmSelectRest)
                     {
                         // Posted, as its confirmation is modal and Mono's timer does not tick again inside its own tick.

@@ -10,36 +10,13 @@ namespace QuasaRen
     /// <summary>
     /// 确认绑定餐厅：确定返回 OK
     /// </summary>
-    public class FrmIsBandCloudAccount : MyForm
+    public class FrmIsBandCloudAccount : FrmMsgYesOrNo
     {
-        public FrmIsBandCloudAccount(string restName)
+        public FrmIsBandCloudAccount(string restName) : base("确定绑定餐厅“" + restName + "”吗？")
         {
-            this.Text = "绑定餐厅";
-            this.ClientSize = new Size(420, 220);
-            this.StartPosition = FormStartPosition.CenterParent;
-            Label lbMsg = new Label();
-            lbMsg.Text = "确定绑定餐厅“" + restName + "”吗？";
-            lbMsg.Font = new Font("微软雅黑", 18F, FontStyle.Regular, GraphicsUnit.Pixel);
-            lbMsg.TextAlign = ContentAlignment.MiddleCenter;
-            lbMsg.Location = new Point(20, 55);
-            lbMsg.Size = new Size(380, 90);
-            MyButton btnOK = new MyButton();
-            btnOK.Text = "确定";
-            btnOK.Location = new Point(100, 160);
-            btnOK.Size = new Size(100, 40);
-            btnOK.DialogResult = DialogResult.OK;
-            MyButton btnCancel = new MyButton();
-            btnCancel.Text = "取消";
-            btnCancel.BackColor = Color.FromArgb(189, 189, 189);
-            btnCancel.Location = new Point(220, 160);
-            btnCancel.Size = new Size(100, 40);
-            btnCancel.DialogResult = DialogResult.Cancel;
-            Controls.Add(lbMsg);
-            Controls.Add(btnOK);
-            Controls.Add(btnCancel);
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
-            Init("");
+            btnYes.DialogResult = DialogResult.OK;
+            btnNo.DialogResult = DialogResult.Cancel;
+            Init("绑定餐厅");
         }
     }
 
