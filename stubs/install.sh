@@ -1,7 +1,7 @@
 #!/bin/bash
-# Stand-in for the Windows installer: builds the install layout (PLAN.md) under <root> from the
-# built programs in bin/ and the stand-ins in stubs/, and writes the registry value the installer
-# would (Mono's LocalMachine registry). Programs not built yet are skipped. A config.xml or
+# Stand-in for the Windows installer: builds the install layout (the folders the Windows installer
+# makes) under <root> from the built programs in bin/ and the stand-ins in stubs/, and writes the
+# registry value the installer would (Mono's LocalMachine registry). Programs not built yet are skipped. A config.xml or
 # backend.json already in the layout is kept (they hold settings and state).
 # Usage: stubs/install.sh <root>      e.g. stubs/install.sh out/C:/tormetec
 set -e

@@ -7,6 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using GarbeFen;
 using Mixi8Common;
+using Xilium.CefGlue;
 using Xilium.CefGlue.WindowsForms;
 using Xunit;
 
@@ -14,6 +15,18 @@ namespace Tests
 {
     public class GarbeFenTests
     {
+        // Runs the window until it closes, for 20 s at most.
+        static void Run(Form form)
+        {
+            using (Timer limit = new Timer())
+            {
+                limit.Interval = 20000;
+                limit.Tick += delegate { form.Close(); };
+                limit.Start();
+                Application.Run(form);
+            }
+        }
+
         [Fact]
         public void FrmBrowerLoadsCloseHtmlInsteadOfA404Page()
         {
@@ -27,36 +40,29 @@ namespace Tests
                     loads.Add(e.HttpStatusCode + " " + e.Frame.Url);
                     if (loads.Count == 2) form.Close();
                 };
-                Timer limit = new Timer();
-                limit.Interval = 20000;
-                limit.Tick += delegate { form.Close(); };
-                limit.Start();
-                Application.Run(form);
-                limit.Dispose();
+                Run(form);
                 Assert.Equal(new string[] { "404 " + server.Url + "/missing", "200 " + Application.StartupPath + "\\close.html" }, loads);
             }
         }
 
         [Fact]
-        public void CallMethodRunsAFrmFunctionMethodByName()
+        public void APageCallsFrmFunctionMethodsThroughCallMethod()
         {
+            CefRuntime.Initialize(new CefWebApp());
             using (LocalServer server = new LocalServer())
+            using (FrmBrower form = new FrmBrower(server.Url + "/page", 665, 513))
             {
                 server.Files["/page"] = Encoding.UTF8.GetBytes("后台页面");
-                Assert.Equal("后台页面", Global.CallMethod(null, "GetUrlInfo", new string[] { server.Url + "/page", "10" }));
+                CefWebBrowser browser = (CefWebBrowser)form.Controls[0].Controls[0];
+                browser.LoadEnd += delegate { form.Close(); };
+                Run(form);
+                // as the page's script calls it
+                CefV8Value callMethod = browser.Browser.GetMainFrame().GetV8Context().GetGlobal().GetValue("CallMethod");
+                Func<string[], string> call = args => callMethod.ExecuteFunction(null, Array.ConvertAll(args, CefV8Value.CreateString)).GetStringValue();
+                Assert.Equal("后台页面", call(new string[] { "GetUrlInfo", server.Url + "/page", "10" }));
+                Assert.Equal("error: this method can not be found.", call(new string[] { "NoSuchMethod" }));
+                Assert.Equal("error: parameter is incorrect", call(new string[] { "ShowMsg", "1", "2" }));
             }
-        }
-
-        [Fact]
-        public void CallMethodAnswersAnUnknownName()
-        {
-            Assert.Equal("error: this method can not be found.", Global.CallMethod(null, "NoSuchMethod", new string[0]));
-        }
-
-        [Fact]
-        public void CallMethodAnswersAWrongCountOfArguments()
-        {
-            Assert.Equal("error: parameter is incorrect", Global.CallMethod(null, "ShowMsg", new string[] { "1", "2" }));
         }
 
         [Fact]

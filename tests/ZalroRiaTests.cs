@@ -255,7 +255,7 @@ namespace Tests
         {
             FrmMain frm = NewMain();
             Call(frm, "t1_Tick", null, EventArgs.Empty);
-            Assert.StartsWith("服务器IP地址：", ((Label)Get(frm, "lbIpAddress")).Text);
+            Assert.Equal(GetServerIp.GetLocalAllIpInfo(), ((Label)Get(frm, "lbIpAddress")).Text);
         }
     }
 }

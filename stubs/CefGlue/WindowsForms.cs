@@ -2,7 +2,8 @@
 // and its event arguments. Chromium is a renderer and is not rebuilt here: the control fetches the
 // page over HTTP (or reads a local file), shows its text plainly, and raises LoadEnd with the url and
 // the HTTP status code the server answered. When no page comes back it shows the error, as Chromium
-// shows its error page, under Chromium's error url.
+// shows its error page, under Chromium's error url. Before LoadEnd each page gets a new script
+// context, handed to the application's render-process handler.
 using System;
 using System.IO;
 using System.Net;
@@ -112,6 +113,9 @@ namespace Xilium.CefGlue.WindowsForms
             PerformLayout();
             CefFrame frame = browser.GetMainFrame();
             frame.Url = url;
+            //as Chromium does when a page's script context is made
+            frame.Context = new CefV8Context();
+            if (CefRuntime.RenderProcessHandler != null) CefRuntime.RenderProcessHandler.ContextCreated(browser, frame, frame.Context);
             EventHandler<LoadEndEventArgs> handler = LoadEnd;
             if (handler != null) handler(this, new LoadEndEventArgs(frame, status));
         }
@@ -170,9 +174,5 @@ namespace Xilium.CefGlue.WindowsForms
         public RenderProcessTerminatedEventArgs(CefTerminationStatus status)
         {
         }
-    }
-
-    internal sealed class CefWebRenderProcessHandler : CefRenderProcessHandler
-    {
     }
 }

@@ -1,11 +1,8 @@
 using System;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Xilium.CefGlue;
 using Xilium.CefGlue.WindowsForms;
-
-[assembly: InternalsVisibleTo("Tests")]
 
 namespace GarbeFen
 {
