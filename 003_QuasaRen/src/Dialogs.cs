@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Mixi8Common;
 using Mixi8Control;
-using GarbeFen;
 
 namespace QuasaRen
 {
@@ -63,16 +62,7 @@ namespace QuasaRen
             Application.DoEvents();
             string url = "http://" + Forms.Instance().LocalUrl + Forms.Instance().bindCloudAccount + "?mobile=" + Uri.EscapeDataString(mobile)
                 + "&restId=" + Uri.EscapeDataString(restId) + "&mobileCode=" + Uri.EscapeDataString(mobileCode) + "&pwd=" + Uri.EscapeDataString(pwd);
-            string result = "";
-            RestInfo info = new RestInfo();
-            if (!GetServiceIP.Instance().AsynchronousGetUrlInfo(url, ref result, true, 20))
-            {
-                info.message = result;
-            }
-            else
-            {
-                GetJson.GetTransformData(result, ref info, url);
-            }
+            RestInfo info = GetServiceIP.Instance().GetUrlRestInfo(url, 20);
             if (info.statusCode == "200")
             {
                 DialogResult = DialogResult.OK;

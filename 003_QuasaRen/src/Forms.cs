@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Mixi8Common;
 using Mixi8Control;
-using GarbeFen;
 
 namespace QuasaRen
 {
@@ -123,14 +122,7 @@ namespace QuasaRen
         /// </summary>
         public bool GetRestId(ref string RestId, ref string RestName, ref string IpConnect, ref string LocalServerVersions)
         {
-            string url = "http://" + LocalUrl + getRestInfo;
-            string result = "";
-            if (!GetServiceIP.Instance().AsynchronousGetUrlInfo(url, ref result, true, 20))
-            {
-                return false;
-            }
-            RestInfo info = new RestInfo();
-            GetJson.GetTransformData(result, ref info, url);
+            RestInfo info = GetServiceIP.Instance().GetUrlRestInfo("http://" + LocalUrl + getRestInfo, 20);
             if (info.statusCode != "200")
             {
                 return false;

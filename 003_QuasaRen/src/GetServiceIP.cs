@@ -105,6 +105,24 @@ namespace QuasaRen
         }
 
         /// <summary>
+        /// 请求网址并解析返回的 json；请求失败时 statusCode 为空，message 为给用户看的信息
+        /// </summary>
+        public RestInfo GetUrlRestInfo(string url, int timeout)
+        {
+            string result = "";
+            RestInfo info = new RestInfo();
+            if (!AsynchronousGetUrlInfo(url, ref result, true, timeout))
+            {
+                info.message = result;
+            }
+            else
+            {
+                GetJson.GetTransformData(result, ref info, url);
+            }
+            return info;
+        }
+
+        /// <summary>
         /// 在设置的地址（ServiceIPList）中查找应答 getRestInfo 的服务器，结果放入 hsAllServiceIp
         /// </summary>
         public void GetAllServiceIP()

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Mixi8Common;
 using Mixi8Control;
 using Mixi8Resources;
-using GarbeFen;
 
 namespace QuasaRen
 {
@@ -121,16 +120,7 @@ namespace QuasaRen
             btnGetCode.Enabled = false;
             timer1.Enabled = true;
             string Url = GetMixi8Link.createMixi8Link(Forms.Instance().getIdentifyingCodeUrl + "?identifyingCodeType=1&terminalType=1&mobile=" + tbUser.Text.Trim());
-            string Result = "";
-            RestInfo myRestInfo = new RestInfo();
-            if (!GetServiceIP.Instance().AsynchronousGetUrlInfo(Url, ref Result, true, 10))
-            {
-                myRestInfo.message = Result;
-            }
-            else
-            {
-                GetJson.GetTransformData(Result, ref myRestInfo, Url);
-            }
+            RestInfo myRestInfo = GetServiceIP.Instance().GetUrlRestInfo(Url, 10);
             if (myRestInfo.statusCode != "200")
             {
                 StopGetCode();
@@ -178,14 +168,7 @@ namespace QuasaRen
             lbInfo.Text = "";
             string Url = GetMixi8Link.createMixi8Link(Forms.Instance().getRegisterUrl + "?mobile=" + tbUser.Text.Trim()
                 + "&mobileCode=" + Uri.EscapeDataString(tbCode.Text.Trim()) + "&pwd=" + Uri.EscapeDataString(tbPwd.Text.Trim()));
-            string Result = "";
-            if (!GetServiceIP.Instance().AsynchronousGetUrlInfo(Url, ref Result, true, 10))
-            {
-                lbInfo.Text = Result;
-                return;
-            }
-            RestInfo myRestInfo = new RestInfo();
-            GetJson.GetTransformData(Result, ref myRestInfo, Url);
+            RestInfo myRestInfo = GetServiceIP.Instance().GetUrlRestInfo(Url, 10);
             if (myRestInfo.statusCode != "200")
             {
                 lbInfo.Text = myRestInfo.message;
