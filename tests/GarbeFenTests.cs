@@ -83,6 +83,15 @@ namespace Tests
             {
                 silent.Stop();
             }
+            // A server that answers at once: the same object fetches again.
+            using (LocalServer server = new LocalServer())
+            {
+                server.Files["/page"] = Encoding.UTF8.GetBytes("后台页面");
+                BrowserTimeout timeout = new BrowserTimeout();
+                Assert.False(timeout.GetUrlInfo(server.Url + "/page", 5));
+                Assert.False(timeout.GetUrlInfo(server.Url + "/page", 5));
+                Assert.Equal("后台页面", timeout.RetStr);
+            }
         }
 
         [Fact]

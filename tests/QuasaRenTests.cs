@@ -190,7 +190,7 @@ namespace Tests
         {
             server.Replies[RestInfoPath] = RestInfo("1", "3.0.0");
             GetServiceIP.Instance().alLocalIp = new System.Collections.ArrayList { "127.0.0.3", "127.0.0.1" };
-            Forms.Instance().HistorySelServerIP = ",127.0.0.2,";
+            Forms.Instance().HistorySelServerIP = ",127.0.0.12,";
             GetServiceIP.Instance().GetAllServiceIP();
             Thread.Sleep(1500);
             OpenMain();
@@ -198,14 +198,14 @@ namespace Tests
             MyComboboxPanel list = Get<MyComboboxPanel>(frm, "myPanel1");
             Assert.Equal(2, list.Controls.Count);
             Assert.Equal("127.0.0.1(本机)", ((MyComboboxItem)list.Controls[0]).UserText);
-            Assert.Equal("127.0.0.2", ((MyComboboxItem)list.Controls[1]).UserText);
+            Assert.Equal("127.0.0.12", ((MyComboboxItem)list.Controls[1]).UserText);
             Assert.Equal("127.0.0.1(本机)", Get<TextBox>(frm, "tbIp").Text);
-            Assert.Equal("127.0.0.1,127.0.0.2,", Forms.Instance().HistorySelServerIP);
+            Assert.Equal("127.0.0.1,127.0.0.12,", Forms.Instance().HistorySelServerIP);
             Assert.Equal("示例餐厅", frm.lbInfo1.Text);
 
-            // Removing the chosen server drops it from the history and from the connection.
+            // Removing the chosen server drops it, and only it, from the history and from the connection.
             list.Controls.RemoveAt(0);
-            Assert.Equal("127.0.0.2,", Forms.Instance().HistorySelServerIP);
+            Assert.Equal("127.0.0.12,", Forms.Instance().HistorySelServerIP);
             Assert.Equal("", Get<TextBox>(frm, "tbIp").Text);
             Assert.Equal("http://www.vendor-app.example:8888/canyin-frontdesk/self/", Get<MyZiZhu>(frm, "pnlZiZhu").pictureBox1.Tag);
         }

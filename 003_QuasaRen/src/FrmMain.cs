@@ -612,6 +612,7 @@ namespace QuasaRen
                 pictureBox1.Image = ImageResources.left_footer_flushimg;
                 pictureBox1.Refresh();
                 Mytimer.Stop();
+                Mytimer.Dispose();
                 blpb1click = false;
             }
         }
@@ -905,7 +906,7 @@ namespace QuasaRen
 
             if (mybtn.UserText != null)
             {
-                var sss = Convert.ToString("," + Forms.Instance().HistorySelServerIP).Replace(mybtn.UserText.Replace("(本机)", ""), "");
+                var sss = Convert.ToString("," + Forms.Instance().HistorySelServerIP).Replace("," + mybtn.UserText.Replace("(本机)", "") + ",", ",");
                 Forms.Instance().HistorySelServerIP = sss.TrimStart(',').Replace(",,", ",");
                 Forms.Instance().UpdateHistorySelServerIP(Forms.Instance().HistorySelServerIP);
             }
@@ -953,6 +954,7 @@ namespace QuasaRen
             Form hei = Forms.Instance().Displaydiv(this);
             FrmSetServerIP mynet = new FrmSetServerIP();
             mynet.ShowDialog(this);
+            mynet.Dispose();
             Forms.Instance().CloseDiv(hei);
         }
 

@@ -122,7 +122,8 @@ namespace QuasaRen
                 // Each dialog is wrapped in Displaydiv/CloseDiv on the main form; CloseDiv must
                 // run whether or not the dialog returned OK.
                 System.Windows.Forms.Form myForm = Forms.Instance().Displaydiv(Forms.Instance().MyFrmMain);
-                if (new FrmIsBandCloudAccount(dtRestInfo.Rows[0]["restName"].ToString()).ShowDialog(Forms.Instance().MyFrmMain) == DialogResult.OK)
+                using (FrmIsBandCloudAccount frm = new FrmIsBandCloudAccount(dtRestInfo.Rows[0]["restName"].ToString()))
+                if (frm.ShowDialog(Forms.Instance().MyFrmMain) == DialogResult.OK)
                 {
                     RestId = dtRestInfo.Rows[0]["restId"].ToString();
                 }
@@ -135,13 +136,15 @@ namespace QuasaRen
                 frmSelectRest.ShowDialog(Forms.Instance().MyFrmMain);
                 Forms.Instance().CloseDiv(myForm);
                 RestId = frmSelectRest.RestId;
+                frmSelectRest.Dispose();
             }
             if (RestId != "")
             {
                 System.Windows.Forms.Form myForm = Forms.Instance().Displaydiv(Forms.Instance().MyFrmMain);
                 // The last argument is always an empty string here, even though QuickBound stores
                 // a pwd value.
-                if (new Frm160(tbUser.Text.Trim(), RestId, tbCode.Text.Trim(), "").ShowDialog(this)==DialogResult.OK)
+                using (Frm160 frm = new Frm160(tbUser.Text.Trim(), RestId, tbCode.Text.Trim(), ""))
+                if (frm.ShowDialog(this)==DialogResult.OK)
                 {
                     Forms.Instance().MyFrmMain.HideCloudAccountBound(RestId);
                 }
@@ -206,11 +209,9 @@ namespace QuasaRen
             blValue = GetServiceIP.Instance().AsynchronousGetUrlInfo(Url, ref Result, true,10);
             if (!blValue)
             {
-                // StopGetCode is called here from the pool thread, outside the Invoke below, so it
-                // touches the button and timer off the UI thread.
-                StopGetCode();
                 this.Invoke(new MethodInvoker(delegate ()
                 {
+                    StopGetCode();
                     lbInfo1.Visible = true;
                     lbInfo1.Text = Result;
 
@@ -229,9 +230,9 @@ namespace QuasaRen
             }
             if (myRestInfo.statusCode != "200")
             {
-                StopGetCode();
                 this.Invoke(new MethodInvoker(delegate ()
                 {
+                    StopGetCode();
                     lbInfo1.Visible = true;
                     lbInfo1.Text = myRestInfo.message;
 

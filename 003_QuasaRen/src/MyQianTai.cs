@@ -145,7 +145,7 @@ namespace QuasaRen
             }
             else if (Forms.Instance().SelIp != "")
             {
-                string address = "http://" + Forms.Instance().SelIp + Forms.Instance().PortValue + "/canyin-main/login/clientLogin?u=" + Uri.EscapeDataString(tbUser.Text.Trim()) + "&p=" + Uri.EscapeDataString(tbPwd.Text.Trim()) + "&type=check&to=main";
+                string address = "http://" + Forms.Instance().SelIp + Forms.Instance().PortValue + "/canyin-main/login/clientLogin?u=" + Uri.EscapeDataString(tbUser.Text.Trim()) + "&p=" + Uri.EscapeDataString(tbPwd.Text) + "&type=check&to=main";
                 string result = "";
                 if (GetServiceIP.Instance().AsynchronousGetUrlInfo(address, ref result, true, 20))
                 {
@@ -159,7 +159,7 @@ namespace QuasaRen
                     else
                     {
                         lbInfo.Visible = false;
-                        Forms.Instance().OpenBrower("http://" + Forms.Instance().SelIp + Forms.Instance().PortValue + "/canyin-main/login/urlLogin?u=" + Uri.EscapeDataString(tbUser.Text.Trim()) + "&p=" + Uri.EscapeDataString(tbPwd.Text.Trim()) + "&to=main");
+                        Forms.Instance().OpenBrower("http://" + Forms.Instance().SelIp + Forms.Instance().PortValue + "/canyin-main/login/urlLogin?u=" + Uri.EscapeDataString(tbUser.Text.Trim()) + "&p=" + Uri.EscapeDataString(tbPwd.Text) + "&to=main");
                     }
                 }
                 else

@@ -133,7 +133,7 @@ namespace QuasaRen
             this.Focus();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private async void button1_Click(object sender, EventArgs e)
         {
             if (tbUser.Text.Trim() == "")
             {
@@ -145,7 +145,7 @@ namespace QuasaRen
             }
             else if (Forms.Instance().SelIp != "")
             {
-                string address = "http://" + Forms.Instance().SelIp + Forms.Instance().PortValue + "/canyin-main/login/clientLogin?u=" + Uri.EscapeDataString(tbUser.Text.Trim()) + "&p=" + Uri.EscapeDataString(tbPwd.Text.Trim()) + "&type=check&to=main";
+                string address = "http://" + Forms.Instance().SelIp + Forms.Instance().PortValue + "/canyin-main/login/clientLogin?u=" + Uri.EscapeDataString(tbUser.Text.Trim()) + "&p=" + Uri.EscapeDataString(tbPwd.Text) + "&type=check&to=main";
                 string result = "";
 
                 if (GetServiceIP.Instance().AsynchronousGetUrlInfo(address, ref result, isHandlerMsg:true,timeout:20))
@@ -160,12 +160,12 @@ namespace QuasaRen
                     }
                     else
                     {
-                        string url = "http://" + Forms.Instance().SelIp + Forms.Instance().PortValue + "/canyin-main/login/urlLogin?u=" + Uri.EscapeDataString(tbUser.Text.Trim()) + "&p=" + Uri.EscapeDataString(tbPwd.Text.Trim()) + "&to=report";
+                        string url = "http://" + Forms.Instance().SelIp + Forms.Instance().PortValue + "/canyin-main/login/urlLogin?u=" + Uri.EscapeDataString(tbUser.Text.Trim()) + "&p=" + Uri.EscapeDataString(tbPwd.Text) + "&to=report";
                         lbInfo.Visible = false;
                         button1.Enabled = false;
                         Forms.Instance().OpenBrower(url);
 
-                        Thread.Sleep(2000);
+                        await System.Threading.Tasks.Task.Delay(2000);
                         button1.Enabled = true;
                     }
                 }

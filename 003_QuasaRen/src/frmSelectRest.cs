@@ -144,7 +144,7 @@ namespace QuasaRen
         public void btnOK_Click(object sender, EventArgs e)
         {
             this.Hide();
-            FrmIsBandCloudAccount frm = new FrmIsBandCloudAccount(cbRest.Text);
+            using (FrmIsBandCloudAccount frm = new FrmIsBandCloudAccount(cbRest.Text))
             if (frm.ShowDialog(Forms.Instance().MyFrmMain) == DialogResult.OK)
             {
                 RestId = cbRest.SelectedValue.ToString();

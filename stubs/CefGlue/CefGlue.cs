@@ -167,6 +167,12 @@ namespace Xilium.CefGlue
         /// <summary>The url of the page shown last.</summary>
         public string Url { get; internal set; }
 
+        /// <summary>The control shows no sub-frames, so its one frame is the main frame.</summary>
+        public bool IsMain
+        {
+            get { return true; }
+        }
+
         /// <summary>The script context of the page shown last.</summary>
         internal CefV8Context Context { get; set; }
 

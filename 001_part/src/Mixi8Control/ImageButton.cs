@@ -132,7 +132,7 @@ namespace Mixi8Control
 
             set
             {
-                if (this._MouseUpImage != value)
+                if (this._MouseDownImage != value)
                 {
                     this._MouseDownImage = value;
                 }
@@ -246,6 +246,7 @@ namespace Mixi8Control
                 g.DrawLine(pen, new Point(0, this.Height), new Point(this.Width, this.Height));
 
                 g.DrawLine(pen, new Point(this.Width, 0), new Point(this.Width, this.Height));
+                pen.Dispose();
 
                 g.DrawLine(Pens.White, 0, 0, 0, this.Height);
                 g.DrawLine(Pens.White, 1, 1, 1, this.Height - 1);
@@ -276,7 +277,8 @@ namespace Mixi8Control
                     textFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
 
                     // Draw the formatted text
-                    g.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new RectangleF(0, 0, this.ClientSize.Width, this.ClientSize.Height), textFormat);
+                    using (SolidBrush brush = new SolidBrush(this.ForeColor))
+                    g.DrawString(this.Text, this.Font, brush, new RectangleF(0, 0, this.ClientSize.Width, this.ClientSize.Height), textFormat);
                 }
                 finally
                 {

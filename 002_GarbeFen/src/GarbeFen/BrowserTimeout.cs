@@ -73,7 +73,6 @@ namespace GarbeFen
             finally
             {
                 mTimeoutObject.Set();
-                mTimeoutObject.Close();
             }
         }
 

@@ -84,8 +84,8 @@ namespace GarbeFen
 
         private void browser_LoadEnd(object sender, LoadEndEventArgs e)
         {
-            if ((e.Frame.Url == "data:text/html,chromewebdata") || (e.HttpStatusCode == 404) ||
-                (e.HttpStatusCode == 503) || (e.HttpStatusCode == 500))
+            if (e.Frame.IsMain && ((e.Frame.Url == "data:text/html,chromewebdata") || (e.HttpStatusCode == 404) ||
+                (e.HttpStatusCode == 503) || (e.HttpStatusCode == 500)))
             {
                 browser.Browser.GetMainFrame().LoadUrl(Application.StartupPath + "\\close.html");
             }

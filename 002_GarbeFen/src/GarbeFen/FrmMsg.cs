@@ -38,12 +38,15 @@ namespace GarbeFen
         private void Form1_Load(object sender, EventArgs e)
         {
             System.Timers.Timer timer22 = new System.Timers.Timer(3000);
+            timer22.SynchronizingObject = this; //在界面线程关闭，只关闭一次
+            timer22.AutoReset = false;
             timer22.Elapsed += timer2_Elapsed;
             timer22.Start();
         }
 
         private void timer2_Elapsed(object sender, ElapsedEventArgs e)
         {
+            ((System.Timers.Timer)sender).Dispose();
             Close();
         }
 
