@@ -235,6 +235,13 @@ namespace Tests
             Assert.False(File.Exists(Path.Combine(root, "tomcat/logs/old.log")));
             Assert.True(File.Exists(Path.Combine(root, "tomcat/logs/today.log")));
             Assert.Equal(new string[] { Path.Combine(root, "canyinBackup/keep") }, Directory.GetDirectories(Path.Combine(root, "canyinBackup")));
+            // Without tomcat/logs the backups are still trimmed; without canyinBackup too nothing fails.
+            Directory.Delete(Path.Combine(root, "tomcat"), true);
+            Directory.CreateDirectory(Path.Combine(root, "canyinBackup/20240103"));
+            Call(NewMain(), "ClearData");
+            Assert.Equal(new string[] { Path.Combine(root, "canyinBackup/keep") }, Directory.GetDirectories(Path.Combine(root, "canyinBackup")));
+            Directory.Delete(Path.Combine(root, "canyinBackup"), true);
+            Call(NewMain(), "ClearData");
         }
 
         [Fact]

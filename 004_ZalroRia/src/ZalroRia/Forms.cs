@@ -110,6 +110,7 @@ public class Forms {
 			System.Net.ServicePointManager.DefaultConnectionLimit = 6000;
 			StreamReader reader = new StreamReader(myRequest.GetResponse().GetResponseStream(), System.Text.Encoding.UTF8);
 			string rev = reader.ReadToEnd();
+			reader.Close();
 		}
 		catch (Exception e1)
         {

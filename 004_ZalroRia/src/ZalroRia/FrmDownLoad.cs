@@ -42,6 +42,7 @@ namespace ZalroRia
         {
             int BufferSize = 0;
             FileStream writer;
+            Stream responseStream = null;
             if (File.Exists(strFileName))
             {
                 writer = File.OpenWrite(strFileName);
@@ -60,7 +61,13 @@ namespace ZalroRia
                 request.AddRange((int)sPosstion);
                 var response =
                     (HttpWebResponse)request.GetResponse();
-                Stream responseStream = response.GetResponseStream();
+                responseStream = response.GetResponseStream();
+                // A server that ignores the range sends the whole file, which is then written from the start.
+                if (response.StatusCode == HttpStatusCode.OK)
+                {
+                    sPosstion = 0;
+                    writer.SetLength(0);
+                }
 
                 byte[] bArr = new byte[1024];
                 if (count <= 0)
@@ -86,6 +93,10 @@ namespace ZalroRia
             {
                 Log.BugInfo("下载失败！", ex.ToString(), "");
                 writer.Close();
+                if (responseStream != null)
+                {
+                    responseStream.Close();
+                }
                 label2.Text = "下载失败，请重新下载！";
             }
         }

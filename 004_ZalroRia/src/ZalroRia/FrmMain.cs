@@ -416,6 +416,7 @@ namespace ZalroRia
         {
             pb1.Visible = false;
             blTimeOut = false;
+            timeoutTime = 1200;//每次启动默认20分钟，数据库升级时才改为3小时
             // This clears the stop flag and the timeout flag. Otherwise the new monitor thread
             // would exit on its first pass.
             blStopMonitorStartService = false;
@@ -524,11 +525,18 @@ namespace ZalroRia
             foreach (Process dtz in myprocess1)
             {
                 // Only a mysqld running from the bundled path counts. A MySQL installed elsewhere
-                // is ignored, and the bundled one is started anyway.
-                if (dtz.ProcessName.ToLower().Trim() == "mysqld" && dtz.MainModule.FileName == MysqlPath)
+                // is ignored, and the bundled one is started anyway. One run by another account
+                // (a service) denies access to its module and is skipped the same way.
+                try
                 {
-                    blMysqlRunning = true;
-                    break;
+                    if (dtz.ProcessName.ToLower().Trim() == "mysqld" && dtz.MainModule.FileName == MysqlPath)
+                    {
+                        blMysqlRunning = true;
+                        break;
+                    }
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
                 }
             }
 
@@ -674,6 +682,7 @@ namespace ZalroRia
                     long FileSize = 0;//文件大小
 
                     Form f = null;
+                    StreamReader content_RefreshViewNum = null;
                     try
                     {
                         // Both timeouts are 6000 ms. Redirects are not followed.
@@ -683,7 +692,7 @@ namespace ZalroRia
                         request_RefreshViewNum.AllowAutoRedirect = false;
                         ServicePointManager.DefaultConnectionLimit = 6000;
                         //网页编码UTF-8
-                        StreamReader content_RefreshViewNum = new StreamReader(request_RefreshViewNum.GetResponse().GetResponseStream(), Encoding.UTF8);
+                        content_RefreshViewNum = new StreamReader(request_RefreshViewNum.GetResponse().GetResponseStream(), Encoding.UTF8);
                         
                         string TmpStr = content_RefreshViewNum.ReadToEnd();
                         content_RefreshViewNum.Close();
@@ -724,6 +733,10 @@ namespace ZalroRia
                     }
                     catch (Exception ert)
                     {
+                        if (content_RefreshViewNum != null)
+                        {
+                            content_RefreshViewNum.Close();//读取失败时也关闭连接
+                        }
                         Log.BugInfo("检查新版本失败", ert.ToString());
                         if (ShowFail)
                         {
@@ -786,7 +799,8 @@ namespace ZalroRia
            }
             //读取Tomact日志,只保留当天的，其余全部删除
             string tomactPath = ProcessNamePath + "tomcat\\logs";
-            string[] logFiles = System.IO.Directory.GetFiles(tomactPath);
+            // A missing folder has nothing to delete.
+            string[] logFiles = Directory.Exists(tomactPath) ? System.IO.Directory.GetFiles(tomactPath) : new string[0];
             foreach (string strFilePath in logFiles)
             {
                 FileInfo f = new FileInfo(strFilePath);
@@ -806,7 +820,7 @@ namespace ZalroRia
             }
             //删除数据备份文件
              string canyinBackup = ProcessNamePath+"canyinBackup";
-            string[] canyinBackupFile = System.IO.Directory.GetDirectories(canyinBackup);
+            string[] canyinBackupFile = Directory.Exists(canyinBackup) ? System.IO.Directory.GetDirectories(canyinBackup) : new string[0];
             foreach (string strFilePath in canyinBackupFile)
             {
                  DirectoryInfo d = new DirectoryInfo(strFilePath);
@@ -1110,7 +1124,8 @@ namespace ZalroRia
                     {
                         // The copy is recursive and overwrites files with the same name. Any
                         // failure returns false and leaves a partial copy.
-                        CopyDir(file, aimPath + System.IO.Path.GetFileName(file));
+                        if (!CopyDir(file, aimPath + System.IO.Path.GetFileName(file)))
+                            return false;
                     }
                     //否则直接Copy文件
                     else

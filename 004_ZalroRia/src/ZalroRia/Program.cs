@@ -47,7 +47,14 @@ namespace ZalroRia
                 startInfo.FileName = Application.ExecutablePath;
                 startInfo.Arguments = string.Join(" ", Args);
                 startInfo.Verb = "runas";
-                System.Diagnostics.Process.Start(startInfo);
+                try
+                {
+                    System.Diagnostics.Process.Start(startInfo);
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    // The user declined the elevation prompt: nothing is started and this copy ends.
+                }
                 Application.Exit();
 
             }
