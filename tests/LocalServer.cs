@@ -7,11 +7,13 @@ using System.Threading;
 namespace Tests
 {
     /// <summary>
-    /// A small HTTP server on 127.0.0.1 for the tests: path -> body, with status codes and Range requests.
+    /// A small HTTP server on 127.0.0.1 for the tests: path -> body, with status codes and Range requests (or a set length, Range ignored).
     /// </summary>
     public class LocalServer : IDisposable
     {
         public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
+        // Paths sent whole whatever the Range, with this Content-Length (-1: none), as a plain server might.
+        public readonly Dictionary<string, long> Lengths = new Dictionary<string, long>();
         public readonly string Url;
         private readonly HttpListener listener = new HttpListener();
 
@@ -41,13 +43,16 @@ namespace Tests
                     continue;
                 }
                 int from = 0;
+                long length;
                 string range = ctx.Request.Headers["Range"];
-                if (range != null)
+                if (range != null && !Lengths.ContainsKey(ctx.Request.Url.AbsolutePath))
                 {
                     from = int.Parse(range.Substring(6).TrimEnd('-'));
                     ctx.Response.StatusCode = 206;
                 }
-                ctx.Response.ContentLength64 = body.Length - from;
+                if (!Lengths.TryGetValue(ctx.Request.Url.AbsolutePath, out length)) length = body.Length - from;
+                else ctx.Response.KeepAlive = false;
+                if (length >= 0) ctx.Response.ContentLength64 = length;
                 ctx.Response.OutputStream.Write(body, from, body.Length - from);
                 ctx.Response.Close();
             }

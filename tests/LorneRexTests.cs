@@ -122,6 +122,10 @@ namespace Tests
             File.WriteAllText(config, "<config><SelServerIP value=\"127.0.0.1\" /><HistorySelServerIP value=\",127.0.0.1,\" /></config>");
             LorneRex.FrmMain frm = StartUpdater(server.Url + "/canyin-frontdesk/static/missing.zip");
             Assert.Equal("下载失败！", ((Label)Field(frm, "label2")).Text);
+            // A connection that ends short of the length is shown as failed too.
+            server.Files["/QuasaRenV3.0.4.zip"] = Zip("QuasaRen/readme.txt", "x");
+            server.Lengths["/QuasaRenV3.0.4.zip"] = 100000;
+            Assert.Equal("下载失败！", ((Label)Field(StartUpdater(server.Url + "/QuasaRenV3.0.4.zip"), "label2")).Text);
             frm.GetType().GetMethod("imageButton1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { null, EventArgs.Empty });
             Config cfg = new Config(config);
             Assert.Equal("", cfg.ReadString("SelServerIP", "value"));
@@ -136,6 +140,10 @@ namespace Tests
             LorneRex.FrmMain frm = StartUpdater(server.Url + "/QuasaRenV3.0.2.zip");
             Assert.Equal("注册表项损坏，找不到版本号！！！", ((Label)Field(frm, "label2")).Text);
             frm.Dispose();
+            // Served without a length, the zip is still downloaded and unpacked.
+            server.Files["/QuasaRenV3.0.3.zip"] = server.Files["/QuasaRenV3.0.2.zip"];
+            server.Lengths["/QuasaRenV3.0.3.zip"] = -1;
+            Assert.Equal("注册表项损坏，找不到版本号！！！", ((Label)Field(StartUpdater(server.Url + "/QuasaRenV3.0.3.zip"), "label2")).Text);
         }
 
         [Fact]
@@ -149,6 +157,16 @@ namespace Tests
             Label label = new Label();
             DownLoadFile download = new DownLoadFile();
             download.downloadFileMethod(server.Url + "/setup.exe", file, label, new ProgressBar(), body.Length, true);
+            Assert.Equal("1", download.downLoadState.Text);
+            Assert.Equal(body, File.ReadAllBytes(file));
+            // A server that sends no length, and one that ignores the range and sends the whole file.
+            server.Files["/whole.exe"] = body;
+            server.Lengths["/whole.exe"] = -1;
+            download.downloadFileMethod(server.Url + "/whole.exe", Path.Combine(root, "whole.exe"), label, new ProgressBar(), 0, false);
+            Assert.Equal("1", download.downLoadState.Text);
+            Assert.Equal(body, File.ReadAllBytes(Path.Combine(root, "whole.exe")));
+            File.WriteAllBytes(file, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Take(body, 1200)));
+            download.downloadFileMethod(server.Url + "/whole.exe", file, label, new ProgressBar(), body.Length, true);
             Assert.Equal("1", download.downLoadState.Text);
             Assert.Equal(body, File.ReadAllBytes(file));
 

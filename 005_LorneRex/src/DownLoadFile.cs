@@ -36,10 +36,10 @@ public class DownLoadFile
         downLoadState.Text = "-1";
         int byteRead = 0;
         FileStream fileStream = null;
+        HttpWebResponse httpResp = null;
         try
         {
             HttpWebRequest httpReq = null;
-            HttpWebResponse httpResp = null;
             //当文件大小为0时，取消断点下载，否则由于无法获取的文件大小而无法继续下载
             if (blBreakPointDownLoad == true && FileLength == 0)
             {
@@ -93,9 +93,9 @@ public class DownLoadFile
             }
             haveDownLoadFileSize = fileStream.Length;
             //设置进度条整体显示长度
-            progressBar.Maximum = (int)FileLength;
+            progressBar.Maximum = (int)Math.Min(Math.Max(FileLength, 0), int.MaxValue);
             //设置进度条已下载进度
-            progressBar.Value = (int)haveDownLoadFileSize;
+            progressBar.Value = (int)Math.Min(haveDownLoadFileSize, progressBar.Maximum);
             //显示进度
             lbSchedule.Text = string.Format("{0}/{1}",
                 (Convert.ToDouble(Convert.ToDouble(haveDownLoadFileSize.ToString()) / 1024 / 1024).ToString("F2") + "MB"),
@@ -115,9 +115,15 @@ public class DownLoadFile
                 httpReq = (HttpWebRequest)HttpWebRequest.Create(strUrl);
                 if (blBreakPointDownLoad == true)
                 {
-                    httpReq.AddRange((int)haveDownLoadFileSize);
+                    httpReq.AddRange(haveDownLoadFileSize);
                 }
                 httpResp = (HttpWebResponse)httpReq.GetResponse();
+                //服务器未按断点返回部分内容时，从头重新下载
+                if (blBreakPointDownLoad == true && httpResp.StatusCode != HttpStatusCode.PartialContent)
+                {
+                    fileStream.SetLength(0);
+                    haveDownLoadFileSize = 0;
+                }
             }
             Stream resStream = httpResp.GetResponseStream();
             byte[] bArr = new byte[1024];
@@ -134,7 +140,7 @@ public class DownLoadFile
                 fileStream.Write(bArr, 0, byteRead);
                 progressBarValue += byteRead;
 
-                progressBar.Value = (int)progressBarValue;
+                progressBar.Value = (int)Math.Min(progressBarValue, progressBar.Maximum);
                 lbSchedule.Text = (Convert.ToDouble(Convert.ToDouble(progressBarValue).ToString()) / 1024 / 1024).ToString("F2") + "MB" + "/" +
                                   (Convert.ToDouble(Convert.ToDouble(FileLength).ToString()) / 1024 / 1024).ToString("F2") + "MB";
 
@@ -146,7 +152,8 @@ public class DownLoadFile
             httpReq.Abort();
             httpResp.Close();
             GC.Collect();
-            if (progressBarValue == FileLength)
+            //文件大小未知时，读到结尾即下载完成
+            if (progressBarValue == FileLength || (FileLength < 0 && blCancelDownLoad == false))
             {
                 downLoadState.Text = "1";
             }
@@ -157,6 +164,10 @@ public class DownLoadFile
             if (fileStream != null)
             {
                 fileStream.Close();
+            }
+            if (httpResp != null)
+            {
+                httpResp.Close();
             }
             downLoadError = ex.ToString();
             downLoadState.Text = "0";

@@ -80,12 +80,13 @@ namespace LorneRex
 
             int byteRead = 0;
             FileStream fileStream = null;
+            HttpWebResponse httpResp = null;
             try
             {
 
                 // 远程文件发送请求，得到响应         
                 HttpWebRequest httpReq = (HttpWebRequest)HttpWebRequest.Create(strUrl);
-                HttpWebResponse httpResp = (HttpWebResponse)httpReq.GetResponse();
+                httpResp = (HttpWebResponse)httpReq.GetResponse();
                 FileLength = httpResp.ContentLength;//获得远程文件的长度
                 if (File.Exists(strFileName))
                 {
@@ -94,6 +95,7 @@ namespace LorneRex
                     {
                         label2.Text = "下载完成!";
                         fileStream.Close();
+                        httpResp.Close();
                         GC.Collect();
                         UnZip();
                         return;
@@ -107,6 +109,7 @@ namespace LorneRex
                     catch
                     {
                         label2.Text = "删除文件失败! " + strFileName;
+                        httpResp.Close();
                         btnClose.Enabled = true;
                         return;
                     }
@@ -127,8 +130,8 @@ namespace LorneRex
                     }
                     fileStream.Write(bArr, 0, byteRead);
                     count += byteRead;
-                    progressBar1.Maximum = (int)FileLength;
-                    progressBar1.Value = (int)count;
+                    progressBar1.Maximum = (int)Math.Min(Math.Max(FileLength, 0), int.MaxValue);
+                    progressBar1.Value = (int)Math.Min(count, progressBar1.Maximum);
                     lbSchedule.Text = (Convert.ToDouble(Convert.ToDouble(count.ToString()) / 1024 / 1024).ToString("F2") + "MB" + "/" +
                                   (Convert.ToDouble(Convert.ToDouble(FileLength.ToString()) / 1024 / 1024).ToString("F2") + "MB"));
                     Application.DoEvents();
@@ -136,11 +139,17 @@ namespace LorneRex
                 fileStream.Close();
                 resStream.Close();
 
-                if (count == FileLength)
+                // 远程文件长度未知时，读到结尾即下载完成
+                if (count == FileLength || (FileLength < 0 && blCancelDownLoad == false))
                 {
                     label2.Text = "下载完成!";
                     GC.Collect();
                     UnZip();
+                }
+                else
+                {
+                    label2.Text = "下载失败！";
+                    btnClose.Enabled = true;
                 }
             }
             catch (Exception ex)
@@ -149,6 +158,10 @@ namespace LorneRex
                 if (fileStream != null)
                 {
                     fileStream.Close();
+                }
+                if (httpResp != null)
+                {
+                    httpResp.Close();
                 }
                 label2.Text = "下载失败！";
                 btnClose.Enabled = true;

@@ -9,13 +9,13 @@ namespace LorneRex
         public static bool UpdateVersion(ref string Info)
         {
             bool Flag = false;
-            RegistryKey registryKey = null;
+            RegistryKey key = null;
             try
             {
                 // We read uninstall information
                 string subKey = "Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\{3CE85AD9-57A2-44A2-9D07-2DD617F2B1BA}";
                 string subKey64 = "Software\\Wow6432Node\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\{3CE85AD9-57A2-44A2-9D07-2DD617F2B1BA}";
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(subKey, true);
+                key = Registry.LocalMachine.OpenSubKey(subKey, true);
 
                 if (key == null)
                 {
@@ -57,8 +57,8 @@ namespace LorneRex
             }
             finally
             {
-                if (registryKey != null)
-                    registryKey.Close();
+                if (key != null)
+                    key.Close();
             }
             return Flag;
         }
