@@ -526,7 +526,8 @@ namespace ZalroRia
             {
                 // Only a mysqld running from the bundled path counts. A MySQL installed elsewhere
                 // is ignored, and the bundled one is started anyway. One run by another account
-                // (a service) denies access to its module and is skipped the same way.
+                // (a service) denies access to its module and is skipped the same way, as is one
+                // that has exited since the list was taken.
                 try
                 {
                     if (dtz.ProcessName.ToLower().Trim() == "mysqld" && dtz.MainModule.FileName == MysqlPath)
@@ -536,6 +537,9 @@ namespace ZalroRia
                     }
                 }
                 catch (System.ComponentModel.Win32Exception)
+                {
+                }
+                catch (InvalidOperationException)
                 {
                 }
             }

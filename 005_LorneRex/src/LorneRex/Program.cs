@@ -26,11 +26,20 @@ namespace LorneRex
             ArrayList SameLorneRex = new ArrayList();
             foreach (Process pp in BL)
             {
-                if (pp.ProcessName.ToLower().Trim() == "lornerex")
+                string name;
+                try
+                {
+                    name = pp.ProcessName.ToLower().Trim();
+                }
+                catch (InvalidOperationException)
+                {
+                    continue;//取进程列表后已退出的进程
+                }
+                if (name == "lornerex")
                 {
                     SameLorneRex.Add(pp);
                 }
-                if (Todo.Contains(pp.ProcessName.ToLower().Trim()))
+                if (Todo.Contains(name))
                 {
                     pp.Kill();
                 }
