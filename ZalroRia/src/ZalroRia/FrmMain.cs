@@ -171,9 +171,9 @@ namespace ZalroRia
                     ClearMemory.ClearMemoryMethod(stime);//判断内存是否过大就清空内存
                 }
             }
-            catch (Exception ert)
+            catch (Exception ex)
             {
-                Log.BugInfo("t1_Tick\r\n", ert.ToString());
+                Log.BugInfo("t1_Tick\r\n", ex.ToString());
             }
         }
 
@@ -238,9 +238,9 @@ namespace ZalroRia
                 myProcess.BeginErrorReadLine();//异步读取
                 myProcess.BeginOutputReadLine();
             }
-            catch (Exception ert)
+            catch (Exception ex)
             {
-                Log.BugInfo("开启进程\r\n" + ert.ToString());
+                Log.BugInfo("开启进程\r\n" + ex.ToString());
             }
         }
 
@@ -352,9 +352,9 @@ namespace ZalroRia
                    p.Kill();
                }
            }
-           catch (Exception ert)
+           catch (Exception ex)
            {
-               Log.BugInfo(ert.ToString());
+               Log.BugInfo(ex.ToString());
            }
        }
         private void tsmiRestartService_Click(object sender, EventArgs e)
@@ -638,9 +638,9 @@ namespace ZalroRia
                     myProcess.StartInfo.FileName = Mixi8Path + "QuasaRen.exe";
                     myProcess.Start();
                 }
-                catch (Exception ert)
+                catch (Exception ex)
                 {
-                    Forms.Instance().MsgYes(ert.Message, this);
+                    Forms.Instance().MsgYes(ex.Message, this);
                 }
             }
         }
@@ -735,16 +735,16 @@ namespace ZalroRia
                         }
                         f1.ShowDialog();
                     }
-                    catch (Exception ert)
+                    catch (Exception ex)
                     {
                         if (content_RefreshViewNum != null)
                         {
                             content_RefreshViewNum.Close();//读取失败时也关闭连接
                         }
-                        Log.BugInfo("检查新版本失败", ert.ToString());
+                        Log.BugInfo("检查新版本失败", ex.ToString());
                         if (ShowFail)
                         {
-                            Forms.Instance().MsgYes("检查新版本失败!\r\n" + ert.Message, this);
+                            Forms.Instance().MsgYes("检查新版本失败!\r\n" + ex.Message, this);
                         }
                     }
                     finally
@@ -902,9 +902,9 @@ namespace ZalroRia
                     
                 }
             }
-            catch (Exception ert)
+            catch (Exception ex)
             {
-               Log.BugInfo("timer2_Tick\r\n",ert.ToString());
+               Log.BugInfo("timer2_Tick\r\n",ex.ToString());
             }
         }
 
@@ -998,9 +998,9 @@ namespace ZalroRia
                                         SetrtbLog("正在升级数据库版本:V" + ver + " 第" + k.ToString() + "条数据........");
                                         k++;
                                     }
-                                    catch (Exception ee)
+                                    catch (Exception ex)
                                     {
-                                        Log.BugInfo("升级脚本：" + ((System.Data.DataRow)row)[0].ToString(), ee.ToString());
+                                        Log.BugInfo("升级脚本：" + ((System.Data.DataRow)row)[0].ToString(), ex.ToString());
                                     }
                                 }
 
@@ -1016,9 +1016,9 @@ namespace ZalroRia
                             {
                                 mc.ExecuteNonQuery();
                             }
-                            catch (Exception ee)
+                            catch (Exception ex)
                             {
-                                Log.BugInfo("升级脚本：" + SQL, ee.ToString());
+                                Log.BugInfo("升级脚本：" + SQL, ex.ToString());
                             }
                         }
                     }
@@ -1038,9 +1038,9 @@ namespace ZalroRia
                 }
                 //------------end 解决同一方法开启多个Mixi8进程时，都执行数据脚本的情况
             }
-            catch (Exception er)
+            catch (Exception ex)
             {
-                Log.BugInfo("数据库操作失败!", er.ToString());
+                Log.BugInfo("数据库操作失败!", ex.ToString());
                 rezt = "数据库操作失败，请联系客服！";
             }
             finally
@@ -1096,9 +1096,9 @@ namespace ZalroRia
                     blTimer3 = true;
                 }
             }
-            catch (Exception ert)
+            catch (Exception ex)
             {
-                Log.BugInfo("timer3_Tick\r\n", ert.ToString());
+                Log.BugInfo("timer3_Tick\r\n", ex.ToString());
             }
         }
 
