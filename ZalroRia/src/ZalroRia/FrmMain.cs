@@ -686,24 +686,24 @@ namespace ZalroRia
                     long FileSize = 0;//文件大小
 
                     Form f = null;
-                    StreamReader content_RefreshViewNum = null;
+                    StreamReader reader = null;
                     try
                     {
                         // Both timeouts are 6000 ms. Redirects are not followed.
-                        HttpWebRequest request_RefreshViewNum = (HttpWebRequest)HttpWebRequest.Create( Forms.Instance().DownLoadUrl+ "?oldVersionNum=" + Program.VersionID+"&restId=1");
-                        request_RefreshViewNum.Timeout = 6000;
-                        request_RefreshViewNum.ReadWriteTimeout = 6000;
-                        request_RefreshViewNum.AllowAutoRedirect = false;
+                        HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create( Forms.Instance().DownLoadUrl+ "?oldVersionNum=" + Program.VersionID+"&restId=1");
+                        request.Timeout = 6000;
+                        request.ReadWriteTimeout = 6000;
+                        request.AllowAutoRedirect = false;
                         ServicePointManager.DefaultConnectionLimit = 6000;
                         //网页编码UTF-8
-                        content_RefreshViewNum = new StreamReader(request_RefreshViewNum.GetResponse().GetResponseStream(), Encoding.UTF8);
+                        reader = new StreamReader(request.GetResponse().GetResponseStream(), Encoding.UTF8);
                         
-                        string TmpStr = content_RefreshViewNum.ReadToEnd();
-                        content_RefreshViewNum.Close();
+                        string json = reader.ReadToEnd();
+                        reader.Close();
                         GC.Collect();
                         //将Json数据转化为C#格式
                         VersionInfo vInfo = new VersionInfo();
-                        GetJson.GetNewVersion(TmpStr, ref vInfo);
+                        GetJson.GetNewVersion(json, ref vInfo);
 
                         // A status other than "200" means no update is shown. The message appears
                         // only for a manual check.
@@ -711,7 +711,7 @@ namespace ZalroRia
                         {
                             if (ShowFail)
                             {
-                                Log.BugInfo("检查新版本失败！", TmpStr);
+                                Log.BugInfo("检查新版本失败！", json);
                                 Forms.Instance().MsgYes(vInfo.message, this);
                             }
                             blCheckVersion = false;
@@ -737,9 +737,9 @@ namespace ZalroRia
                     }
                     catch (Exception ex)
                     {
-                        if (content_RefreshViewNum != null)
+                        if (reader != null)
                         {
-                            content_RefreshViewNum.Close();//读取失败时也关闭连接
+                            reader.Close();//读取失败时也关闭连接
                         }
                         Log.BugInfo("检查新版本失败", ex.ToString());
                         if (ShowFail)
