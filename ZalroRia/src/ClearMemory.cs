@@ -23,15 +23,15 @@ public class ClearMemory
         GC.WaitForPendingFinalizers();
         //获取本机进程
         Process[] AllProcesses = Process.GetProcesses();
-        foreach (Process pid in AllProcesses) //遍历进程列表
+        foreach (Process process in AllProcesses) //遍历进程列表
         {
-            if (pid.ProcessName.ToLower().Trim() == "tomcat7")
+            if (process.ProcessName.ToLower().Trim() == "tomcat7")
             {
                 try
                 {
-                    if (pid.WorkingSet64 / 1024 / 1024 > tomcat7Size)
+                    if (process.WorkingSet64 / 1024 / 1024 > tomcat7Size)
                     {
-                        EmptyWorkingSet(pid.Handle);
+                        EmptyWorkingSet(process.Handle);
                     }
                 }
                 catch { }

@@ -263,7 +263,7 @@ namespace ZalroRia
         }
         void myProcess_ErrorDataReceived(object sender, System.Diagnostics.DataReceivedEventArgs e)
         {
-            System.Diagnostics.Process oc1 = (System.Diagnostics.Process)sender;
+            System.Diagnostics.Process process = (System.Diagnostics.Process)sender;
             // After bltomacat7 is set, output from both processes is no longer shown or logged.
             if (e.Data != null && !bltomacat7)
             {
@@ -294,16 +294,16 @@ namespace ZalroRia
                 {
                     ServerStartup = true;
                 }
-                Log.BugInfo(oc1.ProcessName, e.Data.ToString());
+                Log.BugInfo(process.ProcessName, e.Data.ToString());
             }
         }
         void myProcess_OutputDataReceived(object sender, System.Diagnostics.DataReceivedEventArgs e)
         {
-            System.Diagnostics.Process oc1 = (System.Diagnostics.Process)sender;
+            System.Diagnostics.Process process = (System.Diagnostics.Process)sender;
             if (e.Data != null && !bltomacat7)
             {
                 SetrtbLog(e.Data);//显示日志
-                Log.BugInfo(oc1.ProcessName, e.Data.ToString());
+                Log.BugInfo(process.ProcessName, e.Data.ToString());
             }
         }
 
@@ -521,8 +521,8 @@ namespace ZalroRia
             t1.Start();
 
             bool blMysqlRunning = false;//MySql是否开启
-            Process[] myprocess1 = Process.GetProcesses();//获得当前正在运行的进程
-            foreach (Process dtz in myprocess1)
+            Process[] processes = Process.GetProcesses();//获得当前正在运行的进程
+            foreach (Process process in processes)
             {
                 // Only a mysqld running from the bundled path counts. A MySQL installed elsewhere
                 // is ignored, and the bundled one is started anyway. One run by another account
@@ -530,7 +530,7 @@ namespace ZalroRia
                 // that has exited since the list was taken.
                 try
                 {
-                    if (dtz.ProcessName.ToLower().Trim() == "mysqld" && dtz.MainModule.FileName == MysqlPath)
+                    if (process.ProcessName.ToLower().Trim() == "mysqld" && process.MainModule.FileName == MysqlPath)
                     {
                         blMysqlRunning = true;
                         break;
