@@ -167,8 +167,7 @@ namespace ZalroRia
                 if (!pbStartingService.Visible && !blTimeOut)
                 {
                     lbIpAddress.Text = GetServerIp.GetLocalAllIpInfo();//刷新IP
-                    int stime = 430;//默认内存过大所花费的时间
-                    ClearMemory.ClearMemoryMethod(stime);//判断内存是否过大就清空内存
+                    ClearMemory.ClearMemoryMethod(430);//Tomcat7内存超过430MB就清空内存
                 }
             }
             catch (Exception ex)
@@ -294,7 +293,7 @@ namespace ZalroRia
                 {
                     ServerStartup = true;
                 }
-                Log.BugInfo(process.ProcessName, e.Data.ToString());
+                Log.BugInfo(process.ProcessName, e.Data);
             }
         }
         void myProcess_OutputDataReceived(object sender, System.Diagnostics.DataReceivedEventArgs e)
@@ -303,7 +302,7 @@ namespace ZalroRia
             if (e.Data != null && !bltomacat7)
             {
                 SetrtbLog(e.Data);//显示日志
-                Log.BugInfo(process.ProcessName, e.Data.ToString());
+                Log.BugInfo(process.ProcessName, e.Data);
             }
         }
 

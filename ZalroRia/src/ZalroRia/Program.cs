@@ -231,7 +231,7 @@ namespace ZalroRia
 
                 // Creating a request makes the framework read its network configuration, so a
                 // machine.config that cannot be parsed surfaces here as an exception.
-                System.Net.WebRequest WebRequ = System.Net.WebRequest.Create(tempHtmlFile);
+                System.Net.WebRequest.Create(tempHtmlFile);
 
 
                 b = true;
