@@ -771,25 +771,25 @@ namespace ZalroRia
             }
             //读取数据库日志文件
             string[] dataFiles = Directory.GetFiles(dataPath, "mysql-bin.*");
-            System.Collections.ArrayList r2= new  System.Collections.ArrayList();
+            System.Collections.ArrayList logNumbers= new  System.Collections.ArrayList();
             foreach (string strFilePath in dataFiles)
             {
                 FileInfo f = new FileInfo(strFilePath);
                 // mysql-bin.index is excluded, so only numbered log files are counted.
                 if (f.Name.ToLower() != "mysql-bin.index")
                 {
-                    r2.Add(f.Extension.Substring(1));
+                    logNumbers.Add(f.Extension.Substring(1));
                 }
                 
             }
            // Extensions sort as strings and the last three are kept. With five files, the first
            // two are deleted.
-           r2.Sort();//排序
-           if (r2.Count > 3)
+           logNumbers.Sort();//排序
+           if (logNumbers.Count > 3)
            {
-               for (int i = 0; i < r2.Count-3; i++)
+               for (int i = 0; i < logNumbers.Count-3; i++)
                {
-                   string fileName = dataPath + "\\mysql-bin." + r2[i].ToString();
+                   string fileName = dataPath + "\\mysql-bin." + logNumbers[i].ToString();
                    try
                    { 
                        File.Delete(fileName);
@@ -910,7 +910,7 @@ namespace ZalroRia
         public string InitMysqlData()
         {
            string port = "3309";
-            string rezt = "200";
+            string result = "200";
             MySqlConnection conn = new MySqlConnection("server=localhost;user id=root;port=" + port + ";password=YOUR_DB_PASSWORD;database=canyin;Charset=utf8");
             try
             {
@@ -925,7 +925,7 @@ namespace ZalroRia
                 { 
                     //cm_sys_version没有数据，且修改前版本为最新版
                     MysqlDataState = "0";//此时是空数据异常情况，程序自动更新表结构
-                    return rezt; 
+                    return result; 
                 }
                 string ver_number="";
                 if (myds.Tables[0].Rows.Count>0)
@@ -956,7 +956,7 @@ namespace ZalroRia
                     timeoutTime = 3600*3;//设置数据库更新时，检查连接的时长为3小时
                     SetrtbLog("正在升级数据库........");
                     MySqlCommand mc = null;
-                    string strWhere = ver_number;
+                    string fromVersion = ver_number;
                     //读升级目录
                     string[] updateFiles = Directory.GetFiles(ProcessNamePath + "\\update", "*.xml");
                     // Scripts run in file-name order. Versions compare as strings, not numbers, so
@@ -968,7 +968,7 @@ namespace ZalroRia
                         // the rest is the version. A shorter name throws, and the outer catch
                         // turns that into the failure message.
                         string ver = Path.GetFileNameWithoutExtension(updateFile).Substring(7);
-                        if (ver.CompareTo(strWhere) > 0)
+                        if (ver.CompareTo(fromVersion) > 0)
                         {
                             SetrtbLog("正在升级数据库版本:V" + ver + " ........");
 
@@ -1040,7 +1040,7 @@ namespace ZalroRia
             catch (Exception ex)
             {
                 Log.BugInfo("数据库操作失败!", ex.ToString());
-                rezt = "数据库操作失败，请联系客服！";
+                result = "数据库操作失败，请联系客服！";
             }
             finally
             {
@@ -1048,7 +1048,7 @@ namespace ZalroRia
             }
             // Returns "200" on success, otherwise a message for the user. Both callers start
             // Tomcat only on "200".
-            return rezt;
+            return result;
         }
 
         private void FrmMain_Load(object sender, EventArgs e)
