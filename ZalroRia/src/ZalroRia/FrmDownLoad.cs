@@ -40,7 +40,7 @@ namespace ZalroRia
 
         public void DownloadFile(string strUrl, string strFileName)
         {
-            int BufferSize = 0;
+            int bytesRead = 0;
             FileStream writer;
             Stream responseStream = null;
             if (File.Exists(strFileName))
@@ -69,17 +69,17 @@ namespace ZalroRia
                     writer.SetLength(0);
                 }
 
-                byte[] bArr = new byte[1024];
+                byte[] buffer = new byte[1024];
                 if (count <= 0)
                     count += sPosstion;
-                while ((BufferSize = responseStream.Read(bArr, 0, 1024)) > 0)
+                while ((bytesRead = responseStream.Read(buffer, 0, 1024)) > 0)
                 {
                     if (blCancelDownLoad == true)//取消下载
                     {
                         break;
                     }
-                    writer.Write(bArr, 0, BufferSize);
-                    count += BufferSize;
+                    writer.Write(buffer, 0, bytesRead);
+                    count += bytesRead;
                 }
                 writer.Close();
                 responseStream.Close();
