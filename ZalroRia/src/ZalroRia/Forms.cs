@@ -41,7 +41,7 @@ public class Forms {
     }
 	
 	public bool MsgYesOrNo(string MsgInfo,Form MyForm){
-		Form myform=Instance().Displaydiv(MyForm);
+		Form div=Instance().Displaydiv(MyForm);
 		FrmMsgYesOrNo frm = new FrmMsgYesOrNo(MsgInfo);
 		if (MyForm.WindowState == FormWindowState.Minimized)
 		{
@@ -49,16 +49,16 @@ public class Forms {
 		}
 		if(frm.ShowDialog()==System.Windows.Forms.DialogResult.Yes)
 		{
-			myform.Close();
+			div.Close();
 			return true;
 		}else{
-			myform.Close();
+			div.Close();
      		return false;
     	}
 	}
     public bool MyShowForm(Form ShowForm, Form MyForm)
     {
-        Form myform = Instance().Displaydiv(MyForm);
+        Form div = Instance().Displaydiv(MyForm);
 
         if (MyForm.WindowState == FormWindowState.Minimized)
         {
@@ -67,24 +67,24 @@ public class Forms {
 
         if (ShowForm.ShowDialog() == System.Windows.Forms.DialogResult.Yes)
         {
-            myform.Close();
+            div.Close();
             return true;
         }
         else
         {
-            myform.Close();
+            div.Close();
             return false;
         }
     }
 	public void MsgYes(string MsgInfo,Form MyForm){
-		Form myform=Instance().Displaydiv(MyForm);
+		Form div=Instance().Displaydiv(MyForm);
 		FrmMsgYes frm=new FrmMsgYes(MsgInfo);
 		if (MyForm.WindowState == FormWindowState.Minimized)
 		{
 			frm.StartPosition = FormStartPosition.CenterScreen;
 		}
 		frm.ShowDialog();
-		myform.Close();
+		div.Close();
 	}
 
         /// <summary>
