@@ -167,14 +167,14 @@ namespace ZalroRia
                         //读取运行句柄
                         System.IO.FileStream fileStream = new System.IO.FileStream(Application.StartupPath + "\\myhandle.txt", System.IO.FileMode.Open);
                         System.IO.StreamReader streamReader = new System.IO.StreamReader(fileStream, System.Text.Encoding.Default);
-                        string mystr = streamReader.ReadToEnd();
+                        string handleText = streamReader.ReadToEnd();
                         streamReader.Close();
                         fileStream.Close();
 
                         // Posts a fixed message to the window handle that the running copy saved
                         // in myhandle.txt. A missing file or an unparsable number is ignored, and
                         // this copy just ends.
-                        PostMessage(new IntPtr(long.Parse(mystr)), 0x0360, 0, 14689);
+                        PostMessage(new IntPtr(long.Parse(handleText)), 0x0360, 0, 14689);
                     }
                     catch
                     {
@@ -218,7 +218,7 @@ namespace ZalroRia
         /// <returns></returns>
         public static bool MachineConfig()
         {
-            bool b = false;
+            bool parsed = false;
             try
             {
                 string tempHtmlFile = System.Windows.Forms.Application.StartupPath + "\\tormetec.html";//运行时的当前应用程序路径
@@ -234,7 +234,7 @@ namespace ZalroRia
                 System.Net.WebRequest.Create(tempHtmlFile);
 
 
-                b = true;
+                parsed = true;
             }
             catch (Exception ex)
             {
@@ -282,7 +282,7 @@ namespace ZalroRia
 
 
             }
-            return b;
+            return parsed;
         }
 
 
