@@ -17,19 +17,19 @@ namespace LorneRex
        [STAThread]
         static void Main(string[] args)
         {
-            ArrayList Todo = new ArrayList();
-            Todo.Add("quasaren");
+            ArrayList NamesToKill = new ArrayList();
+            NamesToKill.Add("quasaren");
 
             Log.FileName = "Update_";
 
-            Process[] BL = Process.GetProcesses();
+            Process[] processes = Process.GetProcesses();
             ArrayList SameLorneRex = new ArrayList();
-            foreach (Process pp in BL)
+            foreach (Process process in processes)
             {
                 string name;
                 try
                 {
-                    name = pp.ProcessName.ToLower().Trim();
+                    name = process.ProcessName.ToLower().Trim();
                 }
                 catch (InvalidOperationException)
                 {
@@ -37,11 +37,11 @@ namespace LorneRex
                 }
                 if (name == "lornerex")
                 {
-                    SameLorneRex.Add(pp);
+                    SameLorneRex.Add(process);
                 }
-                if (Todo.Contains(name))
+                if (NamesToKill.Contains(name))
                 {
-                    pp.Kill();
+                    process.Kill();
                 }
             }
             if (SameLorneRex.Count > 1)
@@ -66,11 +66,11 @@ namespace LorneRex
             if (args.Length > 0)
             {
 
-                string[] args2 = args[0].ToString().Split((char)0x03);
-                if (args2.Length == 2)
+                string[] urlAndVersion = args[0].ToString().Split((char)0x03);
+                if (urlAndVersion.Length == 2)
                 {
-                    Mixi8Version = args2[1].ToString();
-                    DownLoadUrl = args2[0].ToString();
+                    Mixi8Version = urlAndVersion[1].ToString();
+                    DownLoadUrl = urlAndVersion[0].ToString();
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
                     Application.Run(new FrmMain());
