@@ -66,11 +66,11 @@ namespace LorneRex
             if (args.Length > 0)
             {
 
-                string[] urlAndVersion = args[0].ToString().Split((char)0x03);
+                string[] urlAndVersion = args[0].Split((char)0x03);
                 if (urlAndVersion.Length == 2)
                 {
-                    Mixi8Version = urlAndVersion[1].ToString();
-                    DownLoadUrl = urlAndVersion[0].ToString();
+                    Mixi8Version = urlAndVersion[1];
+                    DownLoadUrl = urlAndVersion[0];
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
                     Application.Run(new FrmMain());

@@ -45,7 +45,7 @@ namespace LorneRex
                     }
                     else
                     {
-                        key.SetValue("DisplayVersion", Program.Mixi8Version.TrimStart('V').TrimStart('v').ToString());
+                        key.SetValue("DisplayVersion", Program.Mixi8Version.TrimStart('V').TrimStart('v'));
                         Flag = true;
                     }
                 }
