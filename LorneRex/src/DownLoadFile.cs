@@ -98,8 +98,8 @@ public class DownLoadFile
             progressBar.Value = (int)Math.Min(haveDownLoadFileSize, progressBar.Maximum);
             //显示进度
             lbSchedule.Text = string.Format("{0}/{1}",
-                (Convert.ToDouble(Convert.ToDouble(haveDownLoadFileSize.ToString()) / 1024 / 1024).ToString("F2") + "MB"),
-                (Convert.ToDouble(Convert.ToDouble(FileLength.ToString()) / 1024 / 1024).ToString("F2") + "MB"));
+                ((Convert.ToDouble(haveDownLoadFileSize) / 1024 / 1024).ToString("F2") + "MB"),
+                ((Convert.ToDouble(FileLength) / 1024 / 1024).ToString("F2") + "MB"));
             //刷新屏幕显示
             Application.DoEvents();
 
@@ -141,8 +141,8 @@ public class DownLoadFile
                 progressBarValue += byteRead;
 
                 progressBar.Value = (int)Math.Min(progressBarValue, progressBar.Maximum);
-                lbSchedule.Text = (Convert.ToDouble(Convert.ToDouble(progressBarValue).ToString()) / 1024 / 1024).ToString("F2") + "MB" + "/" +
-                                  (Convert.ToDouble(Convert.ToDouble(FileLength).ToString()) / 1024 / 1024).ToString("F2") + "MB";
+                lbSchedule.Text = (Convert.ToDouble(progressBarValue) / 1024 / 1024).ToString("F2") + "MB" + "/" +
+                                  (Convert.ToDouble(FileLength) / 1024 / 1024).ToString("F2") + "MB";
 
                 Application.DoEvents();
             }

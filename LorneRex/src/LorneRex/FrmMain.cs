@@ -132,8 +132,8 @@ namespace LorneRex
                     count += byteRead;
                     progressBar1.Maximum = (int)Math.Min(Math.Max(FileLength, 0), int.MaxValue);
                     progressBar1.Value = (int)Math.Min(count, progressBar1.Maximum);
-                    lbSchedule.Text = (Convert.ToDouble(Convert.ToDouble(count.ToString()) / 1024 / 1024).ToString("F2") + "MB" + "/" +
-                                  (Convert.ToDouble(Convert.ToDouble(FileLength.ToString()) / 1024 / 1024).ToString("F2") + "MB"));
+                    lbSchedule.Text = ((Convert.ToDouble(count) / 1024 / 1024).ToString("F2") + "MB" + "/" +
+                                  ((Convert.ToDouble(FileLength) / 1024 / 1024).ToString("F2") + "MB"));
                     Application.DoEvents();
                 }
                 fileStream.Close();
