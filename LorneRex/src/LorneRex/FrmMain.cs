@@ -181,11 +181,11 @@ namespace LorneRex
 
             try
             {
-                Config uc = new Config(Application.StartupPath + "\\config.xml");
+                Config cfg = new Config(Application.StartupPath + "\\config.xml");
 
-                uc.UpdateString("SelServerIP", "value", "");
+                cfg.UpdateString("SelServerIP", "value", "");
 
-                uc.UpdateString("HistorySelServerIP", "value", "");
+                cfg.UpdateString("HistorySelServerIP", "value", "");
             }
             catch
             {
@@ -205,9 +205,9 @@ namespace LorneRex
             string TargetPath = ProcessNamePath;
             string PassWord = "";
             label1.Text = "请不要结束程序, 客户端" + Program.Mixi8Version + "更新中......";
-            ArrayList isFind = new ArrayList();
-            isFind.Add("QuasaRen/ICSharpCode.SharpZipLib.dll");
-            isFind.Add("QuasaRen/LorneRex.exe");
+            ArrayList skipIfPresent = new ArrayList();
+            skipIfPresent.Add("QuasaRen/ICSharpCode.SharpZipLib.dll");
+            skipIfPresent.Add("QuasaRen/LorneRex.exe");
 
             ZipInputStream s = null;
             ZipEntry theEntry = null;
@@ -247,7 +247,7 @@ namespace LorneRex
                         }
                         label2.Text = fileName;
                         label2.Refresh();
-                        if (isFind.Contains(theEntry.Name) && File.Exists(fileName)) continue;
+                        if (skipIfPresent.Contains(theEntry.Name) && File.Exists(fileName)) continue;
                         FileStream streamWriter = new FileStream(fileName, FileMode.Create);
                         fileWriter = streamWriter;//in case of lack of memory
                         int size = 4096;
