@@ -37,14 +37,14 @@ namespace GarbeFen
         //定时几秒关闭窗体
         private void Form1_Load(object sender, EventArgs e)
         {
-            System.Timers.Timer timer22 = new System.Timers.Timer(3000);
-            timer22.SynchronizingObject = this; //在界面线程关闭，只关闭一次
-            timer22.AutoReset = false;
-            timer22.Elapsed += timer2_Elapsed;
-            timer22.Start();
+            System.Timers.Timer closeTimer = new System.Timers.Timer(3000);
+            closeTimer.SynchronizingObject = this; //在界面线程关闭，只关闭一次
+            closeTimer.AutoReset = false;
+            closeTimer.Elapsed += closeTimer_Elapsed;
+            closeTimer.Start();
         }
 
-        private void timer2_Elapsed(object sender, ElapsedEventArgs e)
+        private void closeTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             ((System.Timers.Timer)sender).Dispose();
             Close();
