@@ -284,7 +284,7 @@ namespace Mixi8Control
                 {
                     if (textFormat != null)
                     {
-                        ((IDisposable)(textFormat)).Dispose();
+                        textFormat.Dispose();
                     }
                 }
             }
