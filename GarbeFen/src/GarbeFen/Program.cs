@@ -9,7 +9,7 @@ namespace GarbeFen
     static class Program
     {
         /// <summary>
-        /// 程序图标（原图缺失，占位图标）
+        /// 程序图标（占位图标）
         /// </summary>
         public static Icon MyIcon = SystemIcons.Application;
 

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace Mixi8Resources
 {
     /// <summary>
-    /// 图片资源：原图缺失，均为空白占位图
+    /// 图片资源：均为空白占位图
     /// </summary>
     public class ImageResources
     {
