@@ -740,23 +740,23 @@ namespace QuasaRen
                     }
                 }
 
-                int uu = -1;
-                string sss = "";
+                int selIndex = -1;
+                string serverIp = "";
                 for (int i = 0; i < al.Count; i++)
                 {
-                    sss = al[i].ToString().Replace("(本机)", "");
+                    serverIp = al[i].ToString().Replace("(本机)", "");
 
                     if (al[i].ToString().IndexOf("(本机)") > -1)
                     {
                         if (hsAllServiceIp.Contains(al[i].ToString().Replace("(本机)", "")))
                         {
-                            uu = i;
+                            selIndex = i;
                         }
                     }
 
-                    if (Forms.Instance().HistorySelServerIP.IndexOf(","+sss+",") == -1)
+                    if (Forms.Instance().HistorySelServerIP.IndexOf(","+serverIp+",") == -1)
                     {
-                        Forms.Instance().HistorySelServerIP = Forms.Instance().HistorySelServerIP + sss + ",";
+                        Forms.Instance().HistorySelServerIP = Forms.Instance().HistorySelServerIP + serverIp + ",";
                     }
                     
 
@@ -764,9 +764,9 @@ namespace QuasaRen
                     mym.Location = new System.Drawing.Point(0, i * 25);
                     myPanel1.Controls.Add(mym);
 
-                    if (settingIP != "" && settingIP == sss)
+                    if (settingIP != "" && settingIP == serverIp)
                     {
-                        uu = i;
+                        selIndex = i;
                     }
                 }
 
@@ -787,13 +787,13 @@ namespace QuasaRen
                     myPanel1.Height = myPanel1.Controls.Count * 25;
                 }
 
-                if (uu > -1 && myPanel1.Controls.Count > 0)
+                if (selIndex > -1 && myPanel1.Controls.Count > 0)
                 {
-                    tbIp.Text = ((MyComboboxItem)myPanel1.Controls[uu]).UserText;
+                    tbIp.Text = ((MyComboboxItem)myPanel1.Controls[selIndex]).UserText;
                 }
                 else
                 {
-                    if (uu == -1 && myPanel1.Controls.Count > 0)
+                    if (selIndex == -1 && myPanel1.Controls.Count > 0)
                     {
                         tbIp.Text = ((MyComboboxItem)myPanel1.Controls[0]).UserText;
                     }
