@@ -311,9 +311,9 @@ namespace QuasaRen
 
             for (int i = 0; i < myPanel1.Controls.Count; i++)
             {
-                MyComboboxItem mym = (MyComboboxItem)myPanel1.Controls[i];
+                MyComboboxItem item = (MyComboboxItem)myPanel1.Controls[i];
 
-                strHistorySelServerIP.Append(mym.UserText.Replace("(本机)", "") + ",");
+                strHistorySelServerIP.Append(item.UserText.Replace("(本机)", "") + ",");
             }
 
             Forms.Instance().UpdateHistorySelServerIP(strHistorySelServerIP.ToString().TrimStart(','));
@@ -656,9 +656,9 @@ namespace QuasaRen
             {
                 myPanel1.Height = 25;
 
-                MyComboboxItem mym = new MyComboboxItem(GetServiceIP.Instance().alLocalIp[0].ToString() + "(本机)", 1);
-                mym.Location = new System.Drawing.Point(0, 0);
-                myPanel1.Controls.Add(mym);
+                MyComboboxItem item = new MyComboboxItem(GetServiceIP.Instance().alLocalIp[0].ToString() + "(本机)", 1);
+                item.Location = new System.Drawing.Point(0, 0);
+                myPanel1.Controls.Add(item);
 
                 tbIp.Text = ((MyComboboxItem)myPanel1.Controls[0]).UserText;
             }
@@ -760,9 +760,9 @@ namespace QuasaRen
                     }
                     
 
-                    MyComboboxItem mym = new MyComboboxItem(al[i].ToString(), i + 1);
-                    mym.Location = new System.Drawing.Point(0, i * 25);
-                    myPanel1.Controls.Add(mym);
+                    MyComboboxItem item = new MyComboboxItem(al[i].ToString(), i + 1);
+                    item.Location = new System.Drawing.Point(0, i * 25);
+                    myPanel1.Controls.Add(item);
 
                     if (settingIP != "" && settingIP == serverIp)
                     {
@@ -804,9 +804,9 @@ namespace QuasaRen
 
                 for (int i = 0; i < myPanel1.Controls.Count; i++)
                 {
-                    MyComboboxItem mym = (MyComboboxItem)myPanel1.Controls[i];
+                    MyComboboxItem item = (MyComboboxItem)myPanel1.Controls[i];
 
-                    strHistorySelServerIP.Append(mym.UserText.Replace("(本机)", "") + ",");
+                    strHistorySelServerIP.Append(item.UserText.Replace("(本机)", "") + ",");
                 }
 
                 Forms.Instance().UpdateHistorySelServerIP(strHistorySelServerIP.ToString().TrimStart(','));
@@ -872,10 +872,10 @@ namespace QuasaRen
             //重新设置当前MYPanel1的IP
             for (int i = 0; i < myPanel1.Controls.Count; i++)
             {
-                MyComboboxItem mym= (MyComboboxItem)myPanel1.Controls[i];
-                mym.Location = new System.Drawing.Point(0, i * 25);
-                mym.Size = new Size(180, 25);
-                mym.ControlIndex = i +1;
+                MyComboboxItem item= (MyComboboxItem)myPanel1.Controls[i];
+                item.Location = new System.Drawing.Point(0, i * 25);
+                item.Size = new Size(180, 25);
+                item.ControlIndex = i +1;
             }
 
             if (myPanel1.Controls.Count > 8)
@@ -902,11 +902,11 @@ namespace QuasaRen
             }
 
 
-            MyComboboxItem mybtn = (MyComboboxItem)e.Control;
+            MyComboboxItem removedItem = (MyComboboxItem)e.Control;
 
-            if (mybtn.UserText != null)
+            if (removedItem.UserText != null)
             {
-                var sss = Convert.ToString("," + Forms.Instance().HistorySelServerIP).Replace("," + mybtn.UserText.Replace("(本机)", "") + ",", ",");
+                var sss = Convert.ToString("," + Forms.Instance().HistorySelServerIP).Replace("," + removedItem.UserText.Replace("(本机)", "") + ",", ",");
                 Forms.Instance().HistorySelServerIP = sss.TrimStart(',').Replace(",,", ",");
                 Forms.Instance().UpdateHistorySelServerIP(Forms.Instance().HistorySelServerIP);
             }
@@ -914,7 +914,7 @@ namespace QuasaRen
 
 
 
-            if (mybtn.UserText == tbIp.Text)
+            if (removedItem.UserText == tbIp.Text)
             {
                 tbIp.Text = "";
                 tbIp_TextChanged(null, null);
