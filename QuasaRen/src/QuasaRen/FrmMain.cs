@@ -906,8 +906,7 @@ namespace QuasaRen
 
             if (removedItem.UserText != null)
             {
-                var sss = Convert.ToString("," + Forms.Instance().HistorySelServerIP).Replace("," + removedItem.UserText.Replace("(本机)", "") + ",", ",");
-                Forms.Instance().HistorySelServerIP = sss.TrimStart(',').Replace(",,", ",");
+                Forms.Instance().HistorySelServerIP = ("," + Forms.Instance().HistorySelServerIP).Replace("," + removedItem.UserText.Replace("(本机)", "") + ",", ",").TrimStart(',').Replace(",,", ",");
                 Forms.Instance().UpdateHistorySelServerIP(Forms.Instance().HistorySelServerIP);
             }
 
