@@ -479,13 +479,13 @@ namespace QuasaRen
             }
 
             string url = "http://" + Forms.Instance().SelIp + Forms.Instance().getRestInfo;
-            string Ipstring = "";
-            bool isok = GetServiceIP.Instance().AsynchronousGetUrlInfo(url, ref Ipstring, true, 20);
+            string result = "";
+            bool isok = GetServiceIP.Instance().AsynchronousGetUrlInfo(url, ref result, true, 20);
 
             if (isok)
             {
                 RestInfo restinfo = new RestInfo();
-                GetJson.GetTransformData(Ipstring, ref restinfo, url);
+                GetJson.GetTransformData(result, ref restinfo, url);
                 if (restinfo.statusCode != "200")
                 {
                     ConnetFailed();
