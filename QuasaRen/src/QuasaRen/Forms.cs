@@ -120,7 +120,7 @@ namespace QuasaRen
         /// <summary>
         /// 向本机服务器取餐厅信息；服务器不应答时返回 false
         /// </summary>
-        public bool GetRestId(ref string RestId, ref string RestName, ref string IpConnect, ref string LocalServerVersions)
+        public bool GetRestId(ref string RestId, ref string RestName, ref string IsBandCloudAccount, ref string LocalServerVersions)
         {
             RestInfo info = GetServiceIP.Instance().GetUrlRestInfo("http://" + LocalUrl + getRestInfo, 20);
             if (info.statusCode != "200")
@@ -129,7 +129,7 @@ namespace QuasaRen
             }
             RestId = info.restId ?? "";
             RestName = info.restName ?? "";
-            IpConnect = info.isBandCloudAccount ?? "0";
+            IsBandCloudAccount = info.isBandCloudAccount ?? "0";
             LocalServerVersions = info.currenVersion ?? "";
             return true;
         }

@@ -549,10 +549,10 @@ namespace QuasaRen
                 {
                     string RestId = "";
                     string RestName = "";
-                    string IpConnect = "";
+                    string IsBandCloudAccount = "";
                     string LocalServerVersions = "";
 
-                    bool isOk= Forms.Instance().GetRestId(ref RestId, ref RestName, ref IpConnect, ref LocalServerVersions);
+                    bool isOk= Forms.Instance().GetRestId(ref RestId, ref RestName, ref IsBandCloudAccount, ref LocalServerVersions);
 
                     if (!isOk)
                     {
@@ -561,7 +561,7 @@ namespace QuasaRen
                     }
                     else
                     {
-                        if (RestId == "" || IpConnect == "0")
+                        if (RestId == "" || IsBandCloudAccount == "0")
                         {
                             this.ShowCloudAccountBound();
                         }
