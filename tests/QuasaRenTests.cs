@@ -194,7 +194,7 @@ namespace Tests
             GetServiceIP.Instance().GetAllServiceIP();
             Thread.Sleep(1500);
             OpenMain();
-            frm.Method("");
+            frm.LoadServerList("");
             MyComboboxPanel list = Get<MyComboboxPanel>(frm, "myPanel1");
             Assert.Equal(2, list.Controls.Count);
             Assert.Equal("127.0.0.1(本机)", ((MyComboboxItem)list.Controls[0]).UserText);

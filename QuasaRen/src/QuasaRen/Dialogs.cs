@@ -143,7 +143,7 @@ namespace QuasaRen
                 frm.Visible = true;
                 if (DialogResult == DialogResult.OK)
                 {
-                    frm.Method(tbIp.Text.Trim());
+                    frm.LoadServerList(tbIp.Text.Trim());
                 }
             }
         }

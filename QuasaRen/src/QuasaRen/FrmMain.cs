@@ -608,7 +608,7 @@ namespace QuasaRen
             if (blStart == false)
             {
                 blStart = true;
-                Method("");
+                LoadServerList("");
                 pictureBox1.Image = ImageResources.left_footer_flushimg;
                 pictureBox1.Refresh();
                 Mytimer.Stop();
@@ -644,7 +644,7 @@ namespace QuasaRen
             Mytimer.Start();
         }
 
-        public void Method(string settingIP)
+        public void LoadServerList(string settingIP)
         {
             myPanel1.Tag = "0";
 
@@ -824,7 +824,7 @@ namespace QuasaRen
             {
                 
                 bltimer2 = true;
-                Method("");
+                LoadServerList("");
                 timer2.Stop();
                
             }
