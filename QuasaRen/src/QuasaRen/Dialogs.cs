@@ -22,7 +22,7 @@ namespace QuasaRen
     /// <summary>
     /// 通过本机服务器把餐厅绑定到云账号：绑定成功返回 OK，失败显示原因
     /// </summary>
-    public class Frm160 : MyForm
+    public class FrmBindCloudAccount : MyForm
     {
         private string mobile;
         private string restId;
@@ -31,7 +31,7 @@ namespace QuasaRen
         private Label lbMsg = new Label();
         private MyButton btnClose = new MyButton();
 
-        public Frm160(string mobile, string restId, string mobileCode, string pwd)
+        public FrmBindCloudAccount(string mobile, string restId, string mobileCode, string pwd)
         {
             this.mobile = mobile;
             this.restId = restId;

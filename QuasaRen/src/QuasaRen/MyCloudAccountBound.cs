@@ -143,7 +143,7 @@ namespace QuasaRen
                 System.Windows.Forms.Form myForm = Forms.Instance().Displaydiv(Forms.Instance().MyFrmMain);
                 // The last argument is always an empty string here, even though QuickBound stores
                 // a pwd value.
-                using (Frm160 frm = new Frm160(tbUser.Text.Trim(), RestId, tbCode.Text.Trim(), ""))
+                using (FrmBindCloudAccount frm = new FrmBindCloudAccount(tbUser.Text.Trim(), RestId, tbCode.Text.Trim(), ""))
                 if (frm.ShowDialog(this)==DialogResult.OK)
                 {
                     Forms.Instance().MyFrmMain.HideCloudAccountBound(RestId);
