@@ -220,7 +220,6 @@ namespace QuasaRen
             }
             RestInfo myRestInfo;
             myRestInfo = new RestInfo();
-            DataTable dtRestInfo = new DataTable();
             GetJson.GetTransformData(Result, ref myRestInfo, Url);
             // A null status means the reply could not be turned into a RestInfo; the countdown is
             // left running and no message is shown.

@@ -151,7 +151,6 @@ namespace QuasaRen
                 if (GetServiceIP.Instance().AsynchronousGetUrlInfo(address, ref result, isHandlerMsg:true,timeout:20))
                 {
                     RestInfo restModel = new RestInfo();
-                    DataTable dsResult = new DataTable();
                     GetJson.GetTransformData<RestInfo>(result, ref restModel, address);
                     if (restModel.statusCode != "200")
                     {

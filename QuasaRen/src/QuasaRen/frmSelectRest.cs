@@ -22,8 +22,7 @@ namespace QuasaRen
         {
             InitializeComponent();
             Init("");
-            ContextMenuStrip c = new ContextMenuStrip();
-            cbRest.ContextMenuStrip = c;
+            cbRest.ContextMenuStrip = new ContextMenuStrip();
             cbRest.DataSource = dtResetList;
             cbRest.ValueMember = "restId";
             cbRest.DisplayMember = "restName";
