@@ -6,7 +6,7 @@ namespace QuasaRen
 {
     static class Program
     {
-        //窗体图标（占位图标）
+        //窗体图标
         public static Icon MyIcon = SystemIcons.Application;
 
         /// <summary>
